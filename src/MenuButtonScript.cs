@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Both callbacks are empty, so this component does nothing at runtime.
+/// </summary>
+public class MenuButtonScript : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using WelnoVan;
+
+public class PauseControlerNix : PauseController {
+
+	void Reset () {
+	
+	}
+
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class SceneStructure
+{
+    public class SceneItems
+    {
+        public string name;
+
+        public SceneItems()
+        {
+            // name starts as an empty string, never null.
+            name = string.Empty;
+        }
+    }
+}
