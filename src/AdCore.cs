@@ -42,4 +42,6 @@ public enum InAppType{
 	InAppRestoredFailed,
 	InAppBuyed,
 	InAppRefound,
+	InAppBuyingWaiting,
+	InAppBuyingFailed,
 }

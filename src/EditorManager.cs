@@ -116,7 +116,7 @@ public class EditorManager : MonoBehaviour
         translation.GetComponent<Renderer>().material.mainTexture = btnSelection[3];
     }
 
-    public void showMoveSelection(bool active, bool withDel)
+    public void showMoveSelection(bool active, bool withDel = true)
     {
         // The whole selection is always activated here whatever active is; only the child named
         // "delete" depends on withDel.

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.Profiling;
-using SaveStructure;
 
 using GlobalEnums;
 
@@ -64,7 +63,7 @@ public class GameManager : MonoBehaviour {
 	private Vector3 posBeforeJiggle = new Vector3(0f, 0f, 0f);
 	public BBWorld bbWorldScene;
     public GameObject pauseGameObject;
-	private List<GameItems> buildingItems;
+	private List<SaveStructure.GameItems> buildingItems;
 	private bool GameLoaded = false;
 
 	

@@ -281,7 +281,7 @@ public class MainGameCamera : MonoBehaviour {
         //move in build mode
         if (EditorManager.Instance.BuiltMode)
         {
-            if (EditorManager.Instance.movement == GlobalEnums.enumMovement.Aucun)
+            if (EditorManager.Instance.movement == GlobalEnums.enumMovement.None)
                 return;
             if (EditorManager.Instance.ObjetSelected != null)
             {

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using AndroidPlugin;
-using AndroidPlugin.GameServices.Achievements;
 using UnityEngine;
-using AndroidPlugin.Inapp;
+using static AndroidPlugin.Inapp;
 
 public class MyEventHandler : EventHandler
 {
@@ -38,7 +37,7 @@ public class MyEventHandler : EventHandler
 		}
 	}
 
-	public override void GameServices_onAchievementsLoaded(int statusCode, List<Achievement> data)
+	public override void GameServices_onAchievementsLoaded(int statusCode, List<AndroidPlugin.GameServices.Achievements.Achievement> data)
 	{
 		if (GameCenterManager.Instance != null) {
 			GameCenterManager.Instance.InitAchievements(data);

@@ -442,7 +442,7 @@ namespace WelnoVan
 			//Layer Mask
 			//**********
 			
-			if (selectedFilter.Has((int)ActiveFilterMask.LayerMask))
+			if (selectedFilter.Has((int)ActiveFilterMask.LayerFilter))
 			{
 				componentList.SetSelectedList(layerPausing);
 				
@@ -460,7 +460,7 @@ namespace WelnoVan
 			//Tag Filter
 			//**********
 			
-			if (selectedFilter.Has((int)ActiveFilterMask.TagFilter))
+			if (selectedFilter.Has((int)ActiveFilterMask.TagsFilter))
 			{
 				componentList.SetSelectedList(tagPausing);
 				if ( gameObjectTags.Contains(game_object.tag) )
@@ -473,7 +473,7 @@ namespace WelnoVan
 			//GameObject Filter
 			//*****************
 			
-			if (selectedFilter.Has((int)ActiveFilterMask.GameObject))
+			if (selectedFilter.Has((int)ActiveFilterMask.GameObjectsFilter))
 			{
 				componentList.SetSelectedList(gameObjectPausing);
 				foreach(GameObjectAttributes value in gameObjectAttributes)
@@ -512,7 +512,7 @@ namespace WelnoVan
 			//Type Filters
 			//************
 			
-			if (selectedFilter.Has((int)ActiveFilterMask.TypeFilter))
+			if (selectedFilter.Has((int)ActiveFilterMask.BehaviourFilter))
 			{
 				componentList.SetSelectedList(behaviourPausing);
 				foreach(TypeAttributes value in selectedTypes)

@@ -1,0 +1,21 @@
+// The start: registers a builder for each scene the game loads, opens MenuScene, then runs the
+// commands read from standard input (one a line, '#' starts a comment). See README.md.
+using System;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		for (int i = 0; i + 1 < args.Length; i++)
+			if (args[i] == "--api")
+				GlobalVars.Instance.urlApi = args[i + 1];
+		Scenes.RegisterAll();
+		Host.LoadScene("MenuScene");
+		Host.Frames(2);
+		string line;
+		while ((line = Console.In.ReadLine()) != null)
+			Commands.Run(line);
+		return 0;
+	}
+}

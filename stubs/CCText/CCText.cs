@@ -1,0 +1,7 @@
+// Stand-in for CCText (a text-mesh asset for Unity): the text it shows.
+using UnityEngine;
+
+public class CCText : MonoBehaviour
+{
+	public string Text = "";
+}
