@@ -5,13 +5,13 @@ public static partial class Scenes
 {
 	public static void RegisterAll()
 	{
-		Host.RegisterScene("MenuScene", () => { });
-		Host.RegisterScene("MenuSceneLevel", () => { });
-		Host.RegisterScene("SceneLoading", () => { });
-		Host.RegisterScene("SceneGameBase", () => { });
-		Host.RegisterScene("Cinematic001-01", () => { });
-		Host.RegisterScene("editeur", () => { });
-		Host.RegisterScene("MondeSelection", () => { });
-		Host.RegisterScene("SceneTestEditor", () => { });
+		Host.RegisterScene("MenuScene", MenuScene);
+		Host.RegisterScene("MenuSceneLevel", MenuSceneLevel);
+		Host.RegisterScene("SceneLoading", SceneLoading);
+		Host.RegisterScene("SceneGameBase", SceneGameBase);
+		Host.RegisterScene("Cinematic001-01", Cinematic);
+		Host.RegisterScene("editeur", Editeur);
+		Host.RegisterScene("MondeSelection", MondeSelection);
+		Host.RegisterScene("SceneTestEditor", SceneTestEditor);
 	}
 }

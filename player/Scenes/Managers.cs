@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+// The persistent managers the game expects in its scenes; the singletons keep the first copy and the
+// copies that later scenes bring destroy themselves, as in the game's Unity scenes.
+public static partial class Scenes
+{
+	static void Managers()
+	{
+		var plugin = new GameObject("Plugin").AddComponent<PluginScript>();
+		plugin.zalrivia = plugin.inApp = plugin.tracker = plugin.gameCenter = plugin.pub = plugin.cloud = true;
+		plugin.idApp = "bubble-game";
+		plugin.listPubAndroid = new List<PubAndroid> { new PubAndroid { device = PubChooser.getDeviceType(), identifier = "banner", provider = AdProvider.ADMOBMEDIATION, type = AdType.BANNER, posX = AdPos.CENTER_HORIZONTAL, posY = AdPos.BOTTOM } };
+		plugin.listInApp = new List<InApp> { new InApp { identifier = MyInApp.androidInAppPurchaseName.ToLower() } };
+
+		var audio = new GameObject("AudioScript");
+		audio.AddComponent<AudioSource>();
+		var sounds = audio.AddComponent<AudioScript>();
+		foreach (FieldInfo f in typeof(AudioScript).GetFields())
+			if (f.FieldType == typeof(AudioClip))
+				f.SetValue(sounds, Clip(f.Name, 1f));
+
+		var music = new GameObject("MusicPlayer");
+		var source = music.AddComponent<AudioSource>();
+		source.clip = Clip("music", 120f);
+		source.loop = true;
+		music.AddComponent<MusicPlayer>();
+
+		var ads = new GameObject("UnityAdsManager").AddComponent<UnityAdsManager>();
+		GameObject notice = Host.Prefab("UIRootNoAdsAvailable");
+		notice.AddComponent<UIRoot>();
+		ads.uirootNoVideoPrefab = notice.AddComponent<UIRootNoAdsAvailable>();
+
+		new GameObject("iCloudManager").AddComponent<iCloudManager>();
+	}
+
+	static AudioClip Clip(string name, float length)
+	{
+		return new AudioClip { name = name, length = length };
+	}
+}
