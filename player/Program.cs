@@ -16,6 +16,7 @@ public static class Program
 		string line;
 		while ((line = Console.In.ReadLine()) != null)
 			Commands.Run(line);
+		PlayerPrefs.Save(); // as Unity does when the application quits
 		return 0;
 	}
 }
