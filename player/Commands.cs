@@ -111,10 +111,13 @@ public static class Commands
 	{
 		int i;
 		float f;
+		bool b;
 		if (int.TryParse(s, NumberStyles.Integer, Inv, out i))
 			return i;
 		if (float.TryParse(s, NumberStyles.Float, Inv, out f))
 			return f;
+		if (bool.TryParse(s, out b))
+			return b;
 		return s;
 	}
 
@@ -164,6 +167,11 @@ public static class Commands
 		CCText cc = go.GetComponent<CCText>();
 		if (cc != null)
 			s += " text=\"" + cc.Text + "\"";
+		Renderer renderer = go.GetComponent<Renderer>();
+		if (renderer != null)
+			s += " material=" + renderer.material.name + (renderer.enabled ? "" : " hidden");
+		if (go.transform.localEulerAngles != Vector3.zero)
+			s += " rot=" + go.transform.localEulerAngles;
 		Console.WriteLine(s);
 	}
 

@@ -81,6 +81,8 @@ public class AudioScript : MonoBehaviour
         }
         
         instance = this; 
+        // The first copy starts with the game: the saved sound setting comes back here.
+        GlobalVariable.Instance.SoundIsOn = PrefsManager.Instance.getSoundIsOn();
         DontDestroyOnLoad(this);
         // The starting volume is remembered so the fade can restore it after stopping. It is read
         // here, before any fade has lowered it.

@@ -345,7 +345,7 @@ public class GameManager : MonoBehaviour {
 					bbWorldScene.killSwipe();
 				}
 			}
-			if(testEditor) {
+			if(testEditor && bbWorldScene!=null) {
 				bbWorldScene.hideSwipe();
 			}
 			if(!testEditor && !isBuildingMode) {
@@ -454,8 +454,9 @@ public class GameManager : MonoBehaviour {
 	        }
 			
 			// Escape on the win screen moves on to the next level or the level selector. Control
-			// then falls through to the checks below in the same frame, and gameFinished is reset
-			// only by the next startLevelNow.
+			// then falls through to the checks below in the same frame; loading the next level
+			// resets gameFinished at once, so the pause switch below is skipped for a finished level.
+			bool levelFinished = gameFinished;
 			if(gameFinished && GameObject.Find("GoodJobGameObject") != null) {
 				if(!Instance.isBuildingMode) {
 					// Level numbers are 1-based across all worlds, so this maps the level to its
@@ -495,7 +496,7 @@ public class GameManager : MonoBehaviour {
 					Application.LoadLevelAsync("MondeSelection");
 				}
 			}
-			else {
+			else if(!levelFinished) {
 				switchPause();
 			}
 			return;

@@ -186,6 +186,12 @@ public class PluginScript : MonoBehaviour
 		{
 			Debug.Log("add product " + MyInApp.androidInAppPurchaseName.ToLower());
 			AndroidPlugin.Inapp.addProduct(MyInApp.androidInAppPurchaseName.ToLower());
+			MyInApp.Instance.InitInApp();
+			if(PrefsManager.Instance.isStartRestore())
+			{
+				restorePurchases();
+				PrefsManager.Instance.restoredAtStart();
+			}
 		}
 		
 		if(pub)

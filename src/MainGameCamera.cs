@@ -18,6 +18,7 @@ public class MainGameCamera : MonoBehaviour {
         FingerGestures.OnFingerTap += FingerGestures_OnFingerTap;
         FingerGestures.OnFingerDragBegin += FingerGestures_OnFingerDragBegin;
         FingerGestures.OnFingerDragMove += FingerGestures_OnFingerDragMove;
+        FingerGestures.OnFingerDragEnd += FingerGestures_OnFingerDragEnd;
 	}
 
     /// <summary>
@@ -30,6 +31,7 @@ public class MainGameCamera : MonoBehaviour {
         FingerGestures.OnFingerTap -= FingerGestures_OnFingerTap;
         FingerGestures.OnFingerDragBegin -= FingerGestures_OnFingerDragBegin;
         FingerGestures.OnFingerDragMove -= FingerGestures_OnFingerDragMove;
+        FingerGestures.OnFingerDragEnd -= FingerGestures_OnFingerDragEnd;
 
     }
 
@@ -66,6 +68,7 @@ public class MainGameCamera : MonoBehaviour {
         FingerGestures.OnFingerTap -= FingerGestures_OnFingerTap;
         FingerGestures.OnFingerDragBegin -= FingerGestures_OnFingerDragBegin;
         FingerGestures.OnFingerDragMove -= FingerGestures_OnFingerDragMove;
+        FingerGestures.OnFingerDragEnd -= FingerGestures_OnFingerDragEnd;
     }
     // Update is called once per frame
     void Update () {

@@ -14,7 +14,8 @@ public static partial class Scenes
 		plugin.listPubAndroid = new List<PubAndroid> { new PubAndroid { device = PubChooser.getDeviceType(), identifier = "banner", provider = AdProvider.ADMOBMEDIATION, type = AdType.BANNER, posX = AdPos.CENTER_HORIZONTAL, posY = AdPos.BOTTOM } };
 		plugin.listInApp = new List<InApp> { new InApp { identifier = MyInApp.androidInAppPurchaseName.ToLower() } };
 
-		var audio = new GameObject("AudioScript");
+		// Under "Plugin", a root GameManager.ForceLoadLevel keeps: the sounds live through a retry or the next level.
+		GameObject audio = Host.Child(plugin.gameObject, "AudioScript");
 		audio.AddComponent<AudioSource>();
 		var sounds = audio.AddComponent<AudioScript>();
 		foreach (FieldInfo f in typeof(AudioScript).GetFields())

@@ -21,6 +21,7 @@ namespace UnityEngine
 		static List<Component> built;
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
 		static string loadName;
+		static int loadFrame; // the frame at whose end the queued load happens
 		static readonly List<AsyncOperation> loadOps = new List<AsyncOperation>();
 		static int frameCount;
 		static double fixedAccum;
@@ -42,7 +43,7 @@ namespace UnityEngine
 		}
 		public static void LoadScene(string name) { Application.LoadLevel(name); }
 
-		internal static AsyncOperation QueueLoad(string name)
+		internal static AsyncOperation QueueLoad(string name, bool async)
 		{
 			if (!scenes.Any(s => s.name == name))
 			{
@@ -50,6 +51,7 @@ namespace UnityEngine
 				return null;
 			}
 			loadName = name;
+			loadFrame = frameCount + (async ? 1 : 0); // an async load takes one more frame, as loading does
 			var op = new AsyncOperation();
 			loadOps.Add(op);
 			return op;
@@ -102,7 +104,7 @@ namespace UnityEngine
 			Each(count, "LateUpdate");
 
 			DestroyDue();
-			if (loadName != null) { LoadNow(); DestroyDue(); }
+			if (loadName != null && frameCount >= loadFrame) { LoadNow(); DestroyDue(); }
 			behaviours.RemoveAll(m => m.destroyed);
 			objects.RemoveAll(g => g.destroyed);
 		}

@@ -66,8 +66,8 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; } = "";
-		public static void LoadLevel(string name) { Host.QueueLoad(name); }
-		public static AsyncOperation LoadLevelAsync(string levelName) { return Host.QueueLoad(levelName); }
+		public static void LoadLevel(string name) { Host.QueueLoad(name, false); }
+		public static AsyncOperation LoadLevelAsync(string levelName) { return Host.QueueLoad(levelName, true); }
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string dataPath { get { return Host.BaseDir; } }

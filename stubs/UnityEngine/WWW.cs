@@ -21,13 +21,14 @@ namespace UnityEngine
 		volatile bool done;
 		string err;
 		byte[] data;
+		Task task;
 
 		public WWW(string url) => Start(() => client.GetAsync(url));
 		public WWW(string url, WWWForm form) => Start(() => client.PostAsync(url, new FormUrlEncodedContent(form.fields)));
 
 		void Start(Func<Task<HttpResponseMessage>> send)
 		{
-			Task.Run(async () =>
+			task = Task.Run(async () =>
 			{
 				try
 				{
@@ -53,6 +54,7 @@ namespace UnityEngine
 				return t;
 			}
 		}
-		public override bool keepWaiting => !done;
+		// The player runs frames faster than real time, so a coroutine waiting on a request waits for its answer.
+		public override bool keepWaiting { get { task.Wait(); return !done; } }
 	}
 }
