@@ -183,9 +183,11 @@ public static class Commands
 		return go;
 	}
 
-	// A name or a path A/B/C; active objects first.
+	// A name or a path A/B/C (A/B/.. is B's parent); active objects first.
 	static GameObject Find(string path)
 	{
+		if (path.EndsWith("/..", StringComparison.Ordinal))
+			return Find(path.Substring(0, path.Length - 3)).transform.parent.gameObject;
 		GameObject go = Host.SceneObjects().Where(o => Matches(o, path)).OrderBy(o => o.activeInHierarchy ? 0 : 1).FirstOrDefault();
 		if (go == null)
 			throw new InvalidOperationException("no object " + path);

@@ -26,6 +26,13 @@ public class iCloudManager : MonoBehaviour {
 	}
 	// Use this for initialization
 	private void Start () {
+		PluginScript.Instance.CloudChange += onCloudChange;
+		PluginScript.Instance.CloudFinish += onCloudFinish;
+	}
+
+	private void OnDestroy () {
+		PluginScript.Instance.CloudChange -= onCloudChange;
+		PluginScript.Instance.CloudFinish -= onCloudFinish;
 	}
 	
 	private IEnumerator hurryUpCloud() {

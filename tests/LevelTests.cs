@@ -361,4 +361,14 @@ public class LevelTests
 		Assert.Contains("l1 = 0;1;2;", prefs);
 		Assert.Contains("llast = 3\n", prefs);
 	}
+
+	[Fact]
+	public void ProgressFromTheCloudIsTakenOnlyWhereBetter()
+	{
+		string prefs = After(new PlayerSession().Run("send Plugin changeCloudValue llast/7\nsend Plugin changeCloudValue llast/3\n"
+			+ "send Plugin changeCloudValue LevelProgression/0;2;3;True\nprefs\n"), "prefs");
+		Assert.Contains("llast = 7\n", prefs);
+		Assert.Contains("l2 = 0;2;3;", prefs);
+		Assert.Contains("l3 = 0;3;0;True\n", prefs);
+	}
 }
