@@ -68,8 +68,7 @@ public class ItemCommunity : MonoBehaviour {
 					SelectionManager.Instance.PanelDialog.show(true, false);
 					return;
 			}
-			// Popular also reads from lasts.
-			GlobalVars.Instance.currentLevel = parent.lasts[index];
+			GlobalVars.Instance.currentLevel = parent.populars[index];
 			GlobalVars.Instance.playerAction = GlobalEnums.enumPlayerAction.Play;
 			break;
 		case GlobalEnums.enumBtnCommunity.Admin:

@@ -334,6 +334,7 @@ public class PanelCommunity : MonoBehaviour {
 	
 	public void loadAdmin()
 	{		
+		btnChoosen = GlobalEnums.enumBtnCommunity.Admin;
 		StartCoroutine(loadAdminWeb());
 	}
 	

@@ -1,14 +1,8 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Http;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -205,35 +199,6 @@ public class EditorTests
 		Assert.Equal(342f, MathF.Round((2f * MathF.Atan2(f[5], f[3]) * 180f / MathF.PI + 720f) % 360f));
 		Assert.Equal(0f, f[4]);
 		Assert.DoesNotContain("[error]", output);
-	}
-
-	// The community server stand-in on a free loopback port, with what it logged.
-	sealed class Server : IDisposable
-	{
-		readonly Process process;
-		readonly StringBuilder log = new StringBuilder();
-		public readonly string Api;
-
-		public Server()
-		{
-			var free = new TcpListener(IPAddress.Loopback, 0);
-			free.Start();
-			int port = ((IPEndPoint)free.LocalEndpoint).Port;
-			free.Stop();
-			Api = "http://127.0.0.1:" + port + "/api";
-			var info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
-			foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "CommunityServer.dll"), "--port", port.ToString() })
-				info.ArgumentList.Add(arg);
-			var listening = new ManualResetEventSlim();
-			process = Process.Start(info);
-			process.OutputDataReceived += (o, e) => { lock (log) log.AppendLine(e.Data); if (e.Data != null && e.Data.StartsWith("listening")) listening.Set(); };
-			process.BeginOutputReadLine();
-			Assert.True(listening.Wait(20000), "the server did not start");
-		}
-
-		public string Log { get { lock (log) return log.ToString(); } }
-		public string Get(string type) { using (var http = new HttpClient()) return http.GetStringAsync(Api + "?type=" + type).Result; }
-		public void Dispose() { process.Kill(); process.WaitForExit(); }
 	}
 
 	static int Count(string text, string part) { return text.Split(part).Length - 1; }

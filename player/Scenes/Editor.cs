@@ -66,9 +66,32 @@ public static partial class Scenes
 		grid.AddComponent<GenerateItem>().Item = item;
 		select.SetActive(false);
 
-		// The community panel (issue 7) fills this one.
+		// The community: its tabs (the admin one hidden by the panel), the list (a grid with its clipping panel)
+		// of items made from the template, and the loading, nothing and check-internet notes.
 		GameObject community = Host.Child(root, "PanelCommunity");
 		manager.PanelCommunity = community.AddComponent<UIPanel>();
+		var panelCommunity = community.AddComponent<PanelCommunity>();
+		GameObject tabs = Host.Child(community, "Tabs");
+		panelCommunity.ongletLast = EdTab(tabs, "TabLast", enumBtnCommunity.Last);
+		panelCommunity.ongletfavor = EdTab(tabs, "TabFavorites", enumBtnCommunity.Favor);
+		panelCommunity.ongletpopular = EdTab(tabs, "TabPopular", enumBtnCommunity.Popular);
+		panelCommunity.ongletAdmin = EdTab(tabs, "TabAdmin", enumBtnCommunity.Admin);
+		EdSelector(community, "BtnBack", enumButton.Back);
+		panelCommunity.grid = Host.Child(Host.Child(community, "List"), "Grid").AddComponent<UIGrid>();
+		panelCommunity.grid.gameObject.AddComponent<UIPanel>();
+		GameObject level = panelCommunity.PrefabItemCommunity = Host.Prefab("ItemCommunity");
+		level.AddComponent<UIPanel>();
+		var itemCommunity = level.AddComponent<ItemCommunity>();
+		itemCommunity.labelLvlName = EdLabel(level, "LabelName");
+		itemCommunity.labelUserName = EdLabel(level, "LabelUser");
+		itemCommunity.texture = Host.Child(level, "Icon").AddComponent<UITexture>();
+		itemCommunity.fav = EdTexture("IconFavorite");
+		itemCommunity.last = EdTexture("IconLast");
+		itemCommunity.popular = EdTexture("IconPopular");
+		itemCommunity.cross = EdSelector(level, "Delete", enumButton.Del_fav).gameObject.AddComponent<UITexture>();
+		panelCommunity.loading = Host.Child(community, "Loading");
+		panelCommunity.nothing = Host.Child(community, "Nothing");
+		panelCommunity.checkInternet = Host.Child(community, "CheckInternet");
 		community.SetActive(false);
 
 		GameObject sure = Host.Child(root, "PanelAreYouSure");
@@ -236,6 +259,15 @@ public static partial class Scenes
 		var b = Host.Child(parent, name).AddComponent<SelectorButton>();
 		b.button = button;
 		return b;
+	}
+
+	// A community tab: its button, and the sprite it colours.
+	static GameObject EdTab(GameObject parent, string name, enumBtnCommunity button)
+	{
+		GameObject go = Host.Child(parent, name);
+		go.AddComponent<communityBtn>().button = button;
+		Host.Child(go, "Background").AddComponent<UISprite>();
+		return go;
 	}
 
 	static UITexture EdArrow(GameObject parent, string name, enumButtonDirection direction)

@@ -17,13 +17,20 @@ public class UISprite : UIWidget
 
 public class UITexture : UIWidget
 {
-	public Material material;
+	[SerializeField] Material mMat;
 	[SerializeField] Texture mTexture;
+
+	// As NGUI: without a material it makes one for its texture, so this is never null.
+	public Material material
+	{
+		get { return mMat != null ? mMat : (mMat = new Material { mainTexture = mTexture }); }
+		set { mMat = value; }
+	}
 
 	// As NGUI: its own texture if set, otherwise the material's (so a shared material changes every user).
 	public Texture mainTexture
 	{
-		get { return mTexture != null ? mTexture : (material != null ? material.mainTexture : null); }
+		get { return mTexture != null ? mTexture : (mMat != null ? mMat.mainTexture : null); }
 		set { mTexture = value; }
 	}
 }
