@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
+using static PlayerSession;
 
 // The community: shared levels, moderation, the four lists and favourites, against the server stand-in (issue 7).
 public class CommunityTests
@@ -22,14 +23,6 @@ public class CommunityTests
 	const string WithBarrel = Cages + "Barrel,h,8,1,-10,1,0,0,0,1,1,1\n", WithGift = Cages + "GiftBoxBlue,h,8,1,-10,1,0,0,0,1,1,1\n";
 	const string Blue = "RGBA(0.000, 0.741, 1.000, 1.000)";
 
-	// What the nth run of a command printed (the player echoes each command as "> command").
-	static string After(string output, string command, int nth = 0)
-	{
-		string[] blocks = ("\n" + output).Split("\n> ");
-		string[] found = blocks.Where(b => b == command || b.StartsWith(command + "\n", StringComparison.Ordinal)).ToArray();
-		Assert.True(found.Length > nth, "no command " + command + " in:\n" + output);
-		return found[nth].Substring(command.Length);
-	}
 
 	static int Count(string text, string part) { return text.Split(part).Length - 1; }
 

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static PlayerSession;
 
 // The level editor: its menu (MondeSelection), the editor (editeur) and the test of a level (issue 6).
 public class EditorTests
@@ -27,14 +28,6 @@ public class EditorTests
 		+ "CageWithBB,d,4,2,-10,1,0,0,0,1,1,1\nBubbleBlastSquare,e,-2,1,-4,1,0,0,0,1,1,1\nBubbleBlastSquare,f,2,1,-4,1,0,0,0,1,1,1\n"
 		+ "BubbleBlastTriangle1x1x1,g,6,1,-4,1,0,0,0,1,1,1\nBarrel,h,8,1,-10,1,0,0,0,1,1,1\n";
 
-	// What the nth run of a command printed (the player echoes each command as "> command").
-	static string After(string output, string command, int nth = 0)
-	{
-		string[] blocks = ("\n" + output).Split("\n> ");
-		string[] found = blocks.Where(b => b == command || b.StartsWith(command + "\n", StringComparison.Ordinal)).ToArray();
-		Assert.True(found.Length > nth, "no command " + command + " in:\n" + output);
-		return found[nth].Substring(command.Length);
-	}
 
 	const string Grey = "RGBA(0.500, 0.500, 0.500, 1.000)", Dim = "RGBA(1.000, 1.000, 1.000, 0.500)", Lit = "RGBA(1.000, 1.000, 1.000, 1.000)";
 

@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
+using static PlayerSession;
 
 // Home, loading screen, intro cinematic, level selection, full version and rewarded video (issue 5).
 public class HomeTests
@@ -18,14 +19,6 @@ public class HomeTests
 		return s;
 	}
 
-	// What the nth run of a command printed (the player echoes each command as "> command").
-	static string After(string output, string command, int nth = 0)
-	{
-		string[] blocks = ("\n" + output).Split("\n> ");
-		string[] found = blocks.Where(b => b == command || b.StartsWith(command + "\n", StringComparison.Ordinal)).ToArray();
-		Assert.True(found.Length > nth, "no command " + command + " in:\n" + output);
-		return found[nth].Substring(command.Length);
-	}
 
 	[Fact]
 	public void StartBringsUpTheManagersAndMusicUnlessSoundIsOff()

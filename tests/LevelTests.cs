@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static PlayerSession;
 
 // Playing a level (issue 4): one test per job, driving the player as a user does, then the rules they rest on.
 public class LevelTests
@@ -15,14 +16,6 @@ public class LevelTests
 
 	static string Bubbles(int n) { return string.Concat(Enumerable.Repeat("collide CubeBody Sea\n", n)); }
 
-	// What the nth run of a command printed (the player echoes each command as "> command").
-	static string After(string output, string command, int nth = 0)
-	{
-		string[] blocks = ("\n" + output).Split("\n> ");
-		string[] found = blocks.Where(b => b == command || b.StartsWith(command + "\n", StringComparison.Ordinal)).ToArray();
-		Assert.True(found.Length > nth, "no command " + command + " in:\n" + output);
-		return found[nth].Substring(command.Length);
-	}
 
 	[Fact]
 	public void ALevelStartsWithItsPiecesLabelIconsAndIntroAndATapFires()

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using Xunit;
 
 // Runs the player as a user does: a child process with commands on standard input, and its own
 // saved-data folder (GAME_DATA) kept across the runs of one session.
@@ -24,5 +26,14 @@ public sealed class PlayerSession
 			p.WaitForExit();
 			return output + error.Result;
 		}
+	}
+
+	// What the nth run of a command printed (the player echoes each command as "> command").
+	public static string After(string output, string command, int nth = 0)
+	{
+		string[] blocks = ("\n" + output).Split("\n> ");
+		string[] found = blocks.Where(b => b == command || b.StartsWith(command + "\n", StringComparison.Ordinal)).ToArray();
+		Assert.True(found.Length > nth, "no command " + command + " in:\n" + output);
+		return found[nth].Substring(command.Length);
 	}
 }
