@@ -10,7 +10,7 @@ public static partial class Scenes
 	{
 		var plugin = new GameObject("Plugin").AddComponent<PluginScript>();
 		plugin.zalrivia = plugin.inApp = plugin.tracker = plugin.gameCenter = plugin.pub = plugin.cloud = true;
-		plugin.idApp = "bubble-game";
+		plugin.idApp = "app-id";
 		plugin.listPubAndroid = new List<PubAndroid> { new PubAndroid { device = PubChooser.getDeviceType(), identifier = "banner", provider = AdProvider.ADMOBMEDIATION, type = AdType.BANNER, posX = AdPos.CENTER_HORIZONTAL, posY = AdPos.BOTTOM } };
 		plugin.listInApp = new List<InApp> { new InApp { identifier = MyInApp.androidInAppPurchaseName.ToLower() } };
 

@@ -77,7 +77,7 @@ namespace UnityEngine
 			{
 				string dir = Environment.GetEnvironmentVariable("GAME_DATA");
 				if (string.IsNullOrEmpty(dir))
-					dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "bubble-game");
+					dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "game-data");
 				Directory.CreateDirectory(dir);
 				return dir;
 			}
