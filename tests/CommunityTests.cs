@@ -14,25 +14,16 @@ public class CommunityTests
 {
 	// ---- the jobs, driven from the player ----
 
-	// Every start that sends uses a closed loopback port unless a server is given.
-	const string NoServer = "http://127.0.0.1:9/api";
-	const string Cages = "Monde001Day,a,0,0,0,1,0,0,0,1,1,1\nCageWithBB,b,0,2,-10,1,0,0,0,1,1,1\nCageWithBB,c,2,2,-10,1,0,0,0,1,1,1\n"
-		+ "CageWithBB,d,4,2,-10,1,0,0,0,1,1,1\nBubbleBlastSquare,e,-2,1,-4,1,0,0,0,1,1,1\nBubbleBlastSquare,f,2,1,-4,1,0,0,0,1,1,1\n"
-		+ "BubbleBlastTriangle1x1x1,g,6,1,-4,1,0,0,0,1,1,1\n";
 	// Two levels told apart by one piece.
-	const string WithBarrel = Cages + "Barrel,h,8,1,-10,1,0,0,0,1,1,1\n", WithGift = Cages + "GiftBoxBlue,h,8,1,-10,1,0,0,0,1,1,1\n";
+	const string WithBarrel = EditorTests.GoodLevel, WithGift = EditorTests.Cages + "GiftBoxBlue,h,8,1,-10,1,0,0,0,1,1,1\n";
 	const string Blue = "RGBA(0.000, 0.741, 1.000, 1.000)";
 
 
-	static int Count(string text, string part) { return text.Split(part).Length - 1; }
 
 	// A session whose prefs file holds these keys (string values).
 	static PlayerSession Prefs(params (string key, string value)[] entries)
 	{
-		var s = new PlayerSession();
-		File.WriteAllText(Path.Combine(s.Data, "prefs.txt"),
-			string.Concat(entries.Select(e => e.key + "\tstring\t" + e.value.Replace("\t", "\\t").Replace("\n", "\\n") + "\n")));
-		return s;
+		return new PlayerSession(string.Concat(entries.Select(e => Pref(e.key, e.value))));
 	}
 
 	// A session of the full edition: bought by the test's own store answer.
@@ -154,7 +145,7 @@ public class CommunityTests
 			output = s.Run("load MondeSelection\nclick BtnCommunity\nframes 2\nclick TabLast\nframes 2\nclick " + Item + "\nframes 1\nshow PanelDialog/Label2\n", "--api", server.Api);
 			Assert.Contains("text=\"This feature is available only with full version\"", After(output, "show PanelDialog/Label2"));
 		}
-		string offline = new PlayerSession().Run(browse, "--api", NoServer);
+		string offline = new PlayerSession().Run(browse, "--api", Server.NoServer);
 		Assert.Contains("active=False", After(offline, "show Nothing"));
 		Assert.Contains("active=True", After(offline, "show CheckInternet"));
 		Assert.Contains("no object", After(offline, "show " + Item + "/LabelName"));
@@ -221,7 +212,7 @@ public class CommunityTests
 		string output = Prefs(("lvlFav", "Kept\t7\t\tAnn\n"), ("7", WithBarrel)).Run("load MondeSelection\nclick BtnCommunity\nframes 2\n"
 			+ "click PanelCommunity/BtnBack\nframes 1\nshow PanelChoice\nshow PanelCommunity\nclick BtnCommunity\nframes 1\nkey Escape\nshow PanelChoice\nshow PanelCommunity\n"
 			+ "click BtnCommunity\nclick TabFavorites\nframes 1\nclick " + Item + "\nframes 2\nscene\nwait 6\nshow SwitchButtonRight\nclick ButtonRight\nframes 2\nscene\n"
-			+ "show PanelChoice\nshow PanelCommunity\nshow TabFavorites/Background\nshow " + Item + "/LabelName\n", "--api", NoServer);
+			+ "show PanelChoice\nshow PanelCommunity\nshow TabFavorites/Background\nshow " + Item + "/LabelName\n", "--api", Server.NoServer);
 		for (int i = 0; i < 2; i++)
 		{
 			Assert.Contains("active=True", After(output, "show PanelChoice", i));

@@ -15,18 +15,15 @@ public class EditorTests
 	// Saved levels in the prefs file: the "lvlCreated" list and each level's text under its id.
 	static PlayerSession Saved(params (string name, string id, string text)[] levels)
 	{
-		var s = new PlayerSession();
-		string Esc(string v) { return v.Replace("\t", "\\t").Replace("\n", "\\n"); }
 		string list = string.Concat(levels.Select(l => l.name + "\t" + l.id + "\tdev\tAnn\n"));
-		File.WriteAllText(Path.Combine(s.Data, "prefs.txt"), "lvlCreated\tstring\t" + Esc(list) + "\n"
-			+ string.Concat(levels.Select(l => l.id + "\tstring\t" + Esc(l.text) + "\n")));
-		return s;
+		return new PlayerSession(Pref("lvlCreated", list) + string.Concat(levels.Select(l => Pref(l.id, l.text))));
 	}
 
 	// A level that passes the check: backdrop, three cages, three bad bubbles and a barrel.
-	const string GoodLevel = "Monde001Day,a,0,0,0,1,0,0,0,1,1,1\nCageWithBB,b,0,2,-10,1,0,0,0,1,1,1\nCageWithBB,c,2,2,-10,1,0,0,0,1,1,1\n"
+	internal const string Cages = "Monde001Day,a,0,0,0,1,0,0,0,1,1,1\nCageWithBB,b,0,2,-10,1,0,0,0,1,1,1\nCageWithBB,c,2,2,-10,1,0,0,0,1,1,1\n"
 		+ "CageWithBB,d,4,2,-10,1,0,0,0,1,1,1\nBubbleBlastSquare,e,-2,1,-4,1,0,0,0,1,1,1\nBubbleBlastSquare,f,2,1,-4,1,0,0,0,1,1,1\n"
-		+ "BubbleBlastTriangle1x1x1,g,6,1,-4,1,0,0,0,1,1,1\nBarrel,h,8,1,-10,1,0,0,0,1,1,1\n";
+		+ "BubbleBlastTriangle1x1x1,g,6,1,-4,1,0,0,0,1,1,1\n";
+	internal const string GoodLevel = Cages + "Barrel,h,8,1,-10,1,0,0,0,1,1,1\n";
 
 
 	const string Grey = "RGBA(0.500, 0.500, 0.500, 1.000)", Dim = "RGBA(1.000, 1.000, 1.000, 0.500)", Lit = "RGBA(1.000, 1.000, 1.000, 1.000)";
@@ -121,8 +118,6 @@ public class EditorTests
 		return Eye + d * (z - Eye.z);
 	}
 
-	// Every start that sends uses a closed loopback port unless a server is given.
-	const string NoServer = "http://127.0.0.1:9/api";
 
 	[Fact]
 	public void ANewLevelGetsItsIslandCagesAndThePiecesPickedFromTheTools()
@@ -133,7 +128,7 @@ public class EditorTests
 			+ "click Case(Clone)\nwait 0.6\nshow PanelItemSelected/Item/BubbleBlastBomb\nshow PanelItemSelected/Delete\nshow PanelTools\n"
 			+ "click PanelItemSelected/Delete\nframes 1\nshow PanelItemSelected/Item/BubbleBlastBomb\ntap " + island + "\nscene\n"
 			+ "click BtnTools\nwait 0.6\nclick Case(Clone)\nwait 0.6\ntap " + island + "\nframes 1\nshow BubbleBlastBomb\nshow PanelItemSelected/Item/BubbleBlastBomb\nshow PanelItemSelected/Delete\n",
-			"--api", NoServer);
+			"--api", Server.NoServer);
 		string scene = After(output, "scene", 0);
 		Assert.Contains("scene editeur", scene);
 		Assert.Contains("  Monde001Night", scene.Split('\n'));
@@ -167,7 +162,7 @@ public class EditorTests
 			+ "tap " + At(6.5f, 3f, -8f) + "\nframes 1\nscene\n"
 			+ "click Droite\nwait 0.6\nshow MainGameCamera\nclick Haut\nwait 0.6\nshow MainGameCamera\nshow Haut\n"
 			+ "click Haut\nwait 0.6\nshow MainGameCamera\nclick Bas\nwait 0.6\nshow MainGameCamera\nshow Haut\nshow Bas\n"
-			+ "click BtnSaveFile\nwait 0.6\ntype InputFile Turned\nclick PanelFile/BtnYes\nwait 0.6\nprefs\n", "--api", NoServer);
+			+ "click BtnSaveFile\nwait 0.6\ntype InputFile Turned\nclick PanelFile/BtnYes\nwait 0.6\nprefs\n", "--api", Server.NoServer);
 		Assert.Contains("material=Selected", After(output, "show CageWithBB/BoxCage", 0));
 		Assert.Contains("MoveSelection active=True pos=(0.0, 5.0, -13.0)", After(output, "show MoveSelection", 0));
 		Assert.Contains("active=False", After(output, "show MoveSelection/delete", 0));
@@ -194,7 +189,6 @@ public class EditorTests
 		Assert.DoesNotContain("[error]", output);
 	}
 
-	static int Count(string text, string part) { return text.Split(part).Length - 1; }
 
 	[Fact]
 	public void SavingNamesANewLevelOverwritesTheLoadedOneAndSendsIt()
@@ -238,7 +232,7 @@ public class EditorTests
 
 		// The lite edition keeps three saved levels.
 		string full = Saved(("A", "1", GoodLevel), ("B", "2", GoodLevel), ("C", "3", GoodLevel))
-			.Run("load editeur\nclick BtnSaveFile\nwait 0.6\nshow PanelDialog/Label2\nshow PanelFile\n", "--api", NoServer);
+			.Run("load editeur\nclick BtnSaveFile\nwait 0.6\nshow PanelDialog/Label2\nshow PanelFile\n", "--api", Server.NoServer);
 		Assert.Contains("text=\"This feature is available only with full version\"", After(full, "show PanelDialog/Label2"));
 		Assert.Contains("pos=(0.0, 4200.0, -100.0)", After(full, "show PanelFile"));
 	}
@@ -270,9 +264,9 @@ public class EditorTests
 			Assert.Equal(3, Count(listed, "@CageWithBB,CageWithBB_"));
 			Assert.Equal(8, Count(listed, "@"));
 		}
-		string offline = ShareSaved(GoodLevel, "BtnLeft", NoServer);
+		string offline = ShareSaved(GoodLevel, "BtnLeft", Server.NoServer);
 		Assert.Contains("text=\"Check your internet connection\"", After(offline, "show PanelDialog/Label2"));
-		string wrong = ShareSaved(GoodLevel.Replace("CageWithBB,d", "Barrel,d"), "BtnLeft", NoServer);
+		string wrong = ShareSaved(GoodLevel.Replace("CageWithBB,d", "Barrel,d"), "BtnLeft", Server.NoServer);
 		Assert.Contains("text=\"Wrong Level\"", After(wrong, "show PanelDialog/Label1"));
 		Assert.Contains("text=\"You must have at least 3 enemies and 2 objects in game\"", After(wrong, "show PanelDialog/Label2"));
 	}
@@ -285,7 +279,7 @@ public class EditorTests
 		string output = s.Run("load MondeSelection\nclick BtnLoadLevel\nwait 1.2\nclick Item(Clone)\nframes 2\ndrag " + At(0f, 2f, -10f) + " 700 300\n"
 			+ "click BtnPlay\nwait 0.3\nscene\nshow CageWithBB\ntags BBEnemyBody\nshow ButtonPause\nwait 6\nshow ButtonPause\nshow SwitchButtonRight\n"
 			+ "collide BubbleBlastSquare/CubeBody Sea\nwait 1\ntags BBEnemyBody\nkey Escape\nframes 2\nscene\nshow CageWithBB\n"
-			+ "click BtnPlay\nwait 6\nclick ButtonRight\nframes 2\nscene\n", "--api", NoServer);
+			+ "click BtnPlay\nwait 6\nclick ButtonRight\nframes 2\nscene\n", "--api", Server.NoServer);
 		string test = After(output, "scene", 0);
 		Assert.Contains("scene SceneTestEditor", test);
 		Assert.Equal(new[] { "Monde001Day", "CageWithBB", "CageWithBB", "CageWithBB", "BubbleBlastSquare", "BubbleBlastSquare", "BubbleBlastTriangle1x1x1", "Barrel" },
@@ -304,7 +298,7 @@ public class EditorTests
 
 		// Playing a saved level from the menu: back goes to the level list.
 		output = s.Run("load MondeSelection\nclick BtnPlayMyLevels\nwait 1.2\nclick Item(Clone)\nframes 2\nscene\nwait 6\nshow SwitchButtonRight\n"
-			+ "key Escape\nframes 2\nscene\nwait 1.2\nshow Title\nclick Item(Clone)\nwait 6\nclick ButtonRight\nframes 2\nscene\n", "--api", NoServer);
+			+ "key Escape\nframes 2\nscene\nwait 1.2\nshow Title\nclick Item(Clone)\nwait 6\nclick ButtonRight\nframes 2\nscene\n", "--api", Server.NoServer);
 		Assert.Contains("scene SceneTestEditor", After(output, "scene", 0));
 		Assert.Contains("  BubbleBlastTriangle1x1x1", After(output, "scene", 0));
 		Assert.Contains("texture=Back", After(output, "show SwitchButtonRight"));

@@ -10,14 +10,8 @@ using static PlayerSession;
 public class HomeTests
 {
 	// An unlocked level with its stars, in the game's own save format ("world;level;stars;unlocked").
-	static string L(int n, int stars) { return "l" + n + "\tstring\t0;" + n + ";" + stars + ";True\n"; }
+	static string L(int n, int stars) { return Pref("l" + n, "0;" + n + ";" + stars + ";True"); }
 
-	static PlayerSession Session(string prefs)
-	{
-		var s = new PlayerSession();
-		File.WriteAllText(Path.Combine(s.Data, "prefs.txt"), prefs);
-		return s;
-	}
 
 
 	[Fact]
@@ -28,7 +22,7 @@ public class HomeTests
 			"[plugin] Inapp.loadProductDetails", "[plugin] Adskit.addAdView banner ADMOBMEDIATION BANNER", "[audio] music", "scene MenuScene" })
 			Assert.Contains(line, output);
 
-		Assert.DoesNotContain("[audio] music", Session("soundison\tint\t0\n").Run("scene\n"));
+		Assert.DoesNotContain("[audio] music", new PlayerSession("soundison\tint\t0\n").Run("scene\n"));
 	}
 
 	[Fact]
@@ -38,7 +32,7 @@ public class HomeTests
 		Assert.Contains("Home/Button/Play", first);
 		Assert.Contains("scene Cinematic001-01", After(first, "scene"));
 
-		string output = Session("llast\tint\t3\n").Run("collide ButtonPlay BBBody\nwait 1.5\nscene\n"
+		string output = new PlayerSession("llast\tint\t3\n").Run("collide ButtonPlay BBBody\nwait 1.5\nscene\n"
 			+ "load MenuScene\ncollide ButtonLevelEditor BBBody\nwait 1.5\nframes 2\nscene\n"
 			+ "load MenuScene\ncollide ButtonMoreGames BBBody\nwait 1.5\nscene\n");
 		Assert.Contains("scene MenuSceneLevel", After(output, "scene", 0));
@@ -52,7 +46,7 @@ public class HomeTests
 	[Fact]
 	public void LoadingScreenLoadsTheRequestedSceneThenGoesHome()
 	{
-		string output = Session(L(2, 0)).Run("load MenuSceneLevel\nwait 2\ncollide CubeLevel2/CubeBody BBBody\nframes 5\nscene\nload SceneLoading\nframes 2\nscene\n");
+		string output = new PlayerSession(L(2, 0)).Run("load MenuSceneLevel\nwait 2\ncollide CubeLevel2/CubeBody BBBody\nframes 5\nscene\nload SceneLoading\nframes 2\nscene\n");
 		string hit = After(output, "collide CubeLevel2/CubeBody BBBody");
 		Assert.Contains("[plugin] Adskit.hideAds 0", After(output, "frames 5"));	// the loading screen hides the banner
 		Assert.Contains("scene SceneGameBase", After(output, "scene", 0));
@@ -86,7 +80,7 @@ public class HomeTests
 	public void LevelSelectionShowsProgressChangesWorldAndStartsLevels()
 	{
 		string prefs = string.Concat(Enumerable.Range(1, 7).Select(n => L(n, 3))) + L(8, 0) + "llast\tint\t8\n";
-		PlayerSession s = Session(prefs);
+		PlayerSession s = new PlayerSession(prefs);
 		string output = s.Run("collide ButtonPlay BBBody\nwait 3\nshow txtStarsCount\nshow txtWorld\ntags CubeSelectLevel\n"
 			+ "show CubeLevel7/CubeBody/Stars\nshow CubeLevel8/CubeBody\nshow CubeLevel8/CubeBody/Stars\nshow CubeLevel9/CubeBody\nshow CubeLevel9/CubeBody/Lock\n"
 			+ "show WorldNextSparks\nshow WorldPrevious\ncollide CubeLevel9/CubeBody BBBody\nwait 2\nscene\nprefs\n"
@@ -116,7 +110,7 @@ public class HomeTests
 	[Fact]
 	public void FullVersionIsBoughtOnlyByTheTestsOwnCallAndGatesTheLevels()
 	{
-		PlayerSession s = Session("w2\tstring\t2;0;True\n");
+		PlayerSession s = new PlayerSession("w2\tstring\t2;0;True\n");
 		string lite = s.Run("load MenuSceneLevel\nwait 2\ntags CubeSelectLevel\nshow BubbleBlastRectangleGetMoreLevels\n"
 			+ "collide WorldNext BBBody\nwait 5\ncollide WorldNext BBBody\nwait 5\nshow txtWorld\nshow txtWorldLocked\nshow CubeLevel1/CubeBody/VideoImage\n"
 			+ "collide BubbleBlastRectangleGetMoreLevels/CubeBody BBBody\nwait 1.5\ntags CubeSelectLevel\nprefs\n");

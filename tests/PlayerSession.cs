@@ -10,6 +10,21 @@ public sealed class PlayerSession
 {
 	public readonly string Data = Directory.CreateTempSubdirectory("game-data-").FullName;
 
+	// A first start with this saved data: prefs file lines `key<TAB>type<TAB>value` (see Pref).
+	public PlayerSession(string prefs = null)
+	{
+		if (prefs != null)
+			File.WriteAllText(Path.Combine(Data, "prefs.txt"), prefs);
+	}
+
+	// One saved string, escaped as the engine's prefs file keeps it.
+	public static string Pref(string key, string value)
+	{
+		return key + "\tstring\t" + value.Replace("\t", "\\t").Replace("\n", "\\n") + "\n";
+	}
+
+	public static int Count(string text, string part) { return text.Split(part).Length - 1; }
+
 	public string Run(string script, params string[] args)
 	{
 		var info = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };

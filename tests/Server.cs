@@ -16,6 +16,9 @@ public sealed class Server : IDisposable
 	readonly StringBuilder log = new StringBuilder();
 	public readonly string Api;
 
+	// Where a start that sends goes when no server is given: a closed loopback port.
+	public const string NoServer = "http://127.0.0.1:9/api";
+
 	public Server()
 	{
 		var free = new TcpListener(IPAddress.Loopback, 0);
