@@ -17,10 +17,7 @@ public static partial class Scenes
 		// Under "Plugin", a root GameManager.ForceLoadLevel keeps: the sounds live through a retry or the next level.
 		GameObject audio = Host.Child(plugin.gameObject, "AudioScript");
 		audio.AddComponent<AudioSource>();
-		var sounds = audio.AddComponent<AudioScript>();
-		foreach (FieldInfo f in typeof(AudioScript).GetFields())
-			if (f.FieldType == typeof(AudioClip))
-				f.SetValue(sounds, Clip(f.Name, 1f));
+		FillClips(audio.AddComponent<AudioScript>());
 
 		var music = new GameObject("MusicPlayer");
 		var source = music.AddComponent<AudioSource>();
@@ -39,5 +36,13 @@ public static partial class Scenes
 	static AudioClip Clip(string name, float length)
 	{
 		return new AudioClip { name = name, length = length };
+	}
+
+	// Gives each public AudioClip field of a script a one-second clip named after the field.
+	static void FillClips(MonoBehaviour script)
+	{
+		foreach (FieldInfo f in script.GetType().GetFields())
+			if (f.FieldType == typeof(AudioClip))
+				f.SetValue(script, Clip(f.Name, 1f));
 	}
 }

@@ -97,10 +97,7 @@ public static partial class Scenes
 			root = Host.Prefab(name);
 			body = PieceBody(root, "BBBody", "Untagged", 1f, true);
 			body.layer = 2;
-			var fire = body.AddComponent<BBScriptFire>();
-			foreach (FieldInfo f in typeof(BBScriptFire).GetFields())
-				if (f.FieldType == typeof(AudioClip))
-					f.SetValue(fire, Clip(f.Name, 1f));
+			FillClips(body.AddComponent<BBScriptFire>());
 			return root;
 		case "CageWithBB":
 			root = Host.Prefab(name);
