@@ -341,6 +341,7 @@ public class PluginScript : MonoBehaviour
 	{
 		if(!gameCenter)
 			return;
+		GameCenterManager.Instance.Init();
 	}
 	
 	public void resetAchievement()
@@ -429,6 +430,7 @@ public class PluginScript : MonoBehaviour
 	public void GPGSLogout()
 	{
 		AndroidPlugin.GameServices.signOut();
+		GPGSLoginFail();
 	}
 
 	public bool isGameCenterAvailable()

@@ -19,7 +19,7 @@ public class HomeTests
 	{
 		string output = new PlayerSession().Run("scene\n");
 		foreach (string line in new[] { "[plugin] Core.Initialize", "[plugin] Inapp.addProduct android_product_id", "Init InApp",
-			"[plugin] Inapp.loadProductDetails", "[plugin] Adskit.addAdView banner ADMOBMEDIATION BANNER", "[audio] music", "scene MenuScene" })
+			"[plugin] Inapp.loadProductDetails", "[plugin] Adskit.addAdView banner-BigTablet ADMOBMEDIATION BANNER", "[audio] music", "scene MenuScene" })
 			Assert.Contains(line, output);
 
 		Assert.DoesNotContain("[audio] music", new PlayerSession("soundison\tint\t0\n").Run("scene\n"));

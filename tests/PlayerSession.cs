@@ -9,6 +9,7 @@ using Xunit;
 public sealed class PlayerSession
 {
 	public readonly string Data = Directory.CreateTempSubdirectory("game-data-").FullName;
+	public string Language; // the device's locale (LC_ALL), e.g. "fr_FR.UTF-8"
 
 	// A first start with this saved data: prefs file lines `key<TAB>type<TAB>value` (see Pref).
 	public PlayerSession(string prefs = null)
@@ -32,6 +33,8 @@ public sealed class PlayerSession
 		foreach (string a in args)
 			info.ArgumentList.Add(a);
 		info.Environment["GAME_DATA"] = Data;
+		if (Language != null)
+			info.Environment["LC_ALL"] = Language;
 		using (Process p = Process.Start(info))
 		{
 			p.StandardInput.Write(script);

@@ -11,7 +11,10 @@ public static partial class Scenes
 		var plugin = new GameObject("Plugin").AddComponent<PluginScript>();
 		plugin.zalrivia = plugin.inApp = plugin.tracker = plugin.gameCenter = plugin.pub = plugin.cloud = true;
 		plugin.idApp = "app-id";
-		plugin.listPubAndroid = new List<PubAndroid> { new PubAndroid { device = PubChooser.getDeviceType(), identifier = "banner", provider = AdProvider.ADMOBMEDIATION, type = AdType.BANNER, posX = AdPos.CENTER_HORIZONTAL, posY = AdPos.BOTTOM } };
+		// One banner a device type; the plugin adds the one for this screen.
+		plugin.listPubAndroid = new List<PubAndroid>();
+		foreach (PubChooser.DeviceType device in new[] { PubChooser.DeviceType.BigTablet, PubChooser.DeviceType.SmallTablet, PubChooser.DeviceType.Phone })
+			plugin.listPubAndroid.Add(new PubAndroid { device = device, identifier = "banner-" + device, provider = AdProvider.ADMOBMEDIATION, type = AdType.BANNER, posX = AdPos.CENTER_HORIZONTAL, posY = AdPos.BOTTOM });
 		plugin.listInApp = new List<InApp> { new InApp { identifier = MyInApp.androidInAppPurchaseName.ToLower() } };
 
 		// Under "Plugin", a root GameManager.ForceLoadLevel keeps: the sounds live through a retry or the next level.

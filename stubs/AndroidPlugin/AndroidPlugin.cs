@@ -122,15 +122,26 @@ namespace AndroidPlugin
 				public int currentSteps;
 			}
 
+			// The incremental achievements' steps so far, as the service keeps them (this run only).
+			static readonly Dictionary<string, int> steps = new Dictionary<string, int>();
+
 			public static void unlock(string id) { Core.Log("GameServices.Achievements.unlock", id); }
-			public static void increment(string id, int steps) { Core.Log("GameServices.Achievements.increment", id, steps); }
+
+			public static void increment(string id, int count)
+			{
+				Core.Log("GameServices.Achievements.increment", id, count);
+				steps[id] = (steps.TryGetValue(id, out int n) ? n : 0) + count;
+			}
+
 			public static void show() { Core.Log("GameServices.Achievements.show"); }
 
-			// No achievement data here: an empty list.
 			public static void load()
 			{
 				Core.Log("GameServices.Achievements.load");
-				Core.handler.GameServices_onAchievementsLoaded(0, new List<Achievement>());
+				var data = new List<Achievement>();
+				foreach (KeyValuePair<string, int> s in steps)
+					data.Add(new Achievement { id = s.Key, name = s.Key, type = Achievement.Type.Incremental, currentSteps = s.Value });
+				Core.handler.GameServices_onAchievementsLoaded(0, data);
 			}
 		}
 
