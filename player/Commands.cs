@@ -59,6 +59,9 @@ public static class Commands
 		case "tap":
 			Vector2 p = Point(a, 1);
 			Touch(p, TouchPhase.Began, true);
+			// With seconds, the finger stays down (a still touch each frame) that long before it is lifted.
+			for (int i = a.Length > 3 ? (int)Math.Ceiling(float.Parse(a[3], Inv) / Host.FrameTime - 1e-3) : 0; i > 0; i--)
+				Touch(p, TouchPhase.Stationary, null);
 			Touch(p, TouchPhase.Ended, false);
 			break;
 		case "drag":

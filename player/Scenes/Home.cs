@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 // Home, loading screen, intro cinematic and level selection.
@@ -16,6 +17,65 @@ public static partial class Scenes
 		gpgs.connection = GPGS(gpgs.gameObject, "GPGSConnection", GlobalEnums.enumGPGSButton.Connection);
 		gpgs.achievements = GPGS(gpgs.gameObject, "GPGSAchievements", GlobalEnums.enumGPGSButton.Achievements);
 		gpgs.leaderboard = GPGS(gpgs.gameObject, "GPGSLeaderboard", GlobalEnums.enumGPGSButton.Leaderboard);
+		Promotion();
+	}
+
+	// The cross-promotion SDK's UI: its buttons, the icon cache, its prefabs, and a sample catalogue.
+	static void Promotion()
+	{
+		new GameObject("ZALRIVIAImgCacheManager").AddComponent<ZALRIVIAImgCacheManager>();
+		Promo(new GameObject("ZALRIVIAMoreGames"), ZALRIVIAButton.enumZALRIVIAButonType.MoreGames);
+		Promo(new GameObject("ZALRIVIANews"), ZALRIVIAButton.enumZALRIVIAButonType.ZALRIVIANews);
+		Promo(new GameObject("ZALRIVIALogo"), ZALRIVIAButton.enumZALRIVIAButonType.RenriVanLogo);
+		GameObject day = Promo(new GameObject("NGUIButtonAppOfTheDayAndroid"), ZALRIVIAButton.enumZALRIVIAButonType.AppOfDay);
+		day.AddComponent<AppOfTheDayU5>();
+		day.AddComponent<ZALRIVIAAppOfDayBase>();
+
+		zalrivia sdk = zalrivia.Instance;
+		sdk.moreGames = new List<ZalriviaApp> { new ZalriviaApp { title = "Sample game", descr = "A game", date = "2014-01-01", url = "market://details?id=sample.app", pname = "sample.app", icon = "" } };
+		sdk.news = new List<ZalriviaApp> { new ZalriviaApp { title = "Sample news", descr = "A news", date = "2014-01-02", url = "market://details?id=sample.news", pname = "sample.news", icon = "" } };
+
+		sdk.moreGamesList = Host.Prefab("MoreGamesList");
+		var more = sdk.moreGamesList.AddComponent<ZALRIVIAMoreGamesBase>();
+		more.PanelItems = PromoList(sdk.moreGamesList, out more.PanelUI, out more.ScrollBarBackGround, out more.ScrollBarForeGround, out more.LoadingObj);
+		var game = Host.Child(more.PanelItems.gameObject, "Item").AddComponent<ZALRIVIAMoreGameItem>();
+		PromoItem(game.gameObject, out game.title, out game.descr, out game.date, out game.icone);
+
+		sdk.newsList = Host.Prefab("NewsList");
+		var news = sdk.newsList.AddComponent<ZALRIVIANewsBase>();
+		news.PanelItems = PromoList(sdk.newsList, out news.PanelUI, out news.ScrollBarBackGround, out news.ScrollBarForeGround, out news.LoadingObj);
+		var item = Host.Child(news.PanelItems.gameObject, "Item").AddComponent<ZALRIVIANewsItem>();
+		PromoItem(item.gameObject, out item.title, out item.descr, out item.date, out item.icone);
+
+		sdk.promoDialog = Host.Prefab("PromoDialog");
+		Promo(Host.Child(sdk.promoDialog, "Download"), ZALRIVIAButton.enumZALRIVIAButonType.OpenFromPromoDialog);
+		Promo(Host.Child(sdk.promoDialog, "Close"), ZALRIVIAButton.enumZALRIVIAButonType.Close);
+	}
+
+	static GameObject Promo(GameObject go, ZALRIVIAButton.enumZALRIVIAButonType type)
+	{
+		go.AddComponent<ZALRIVIAButton>().ZALRIVIAButtonType = type;
+		return go;
+	}
+
+	static UIPanel PromoList(GameObject list, out UIPanel ui, out GameObject back, out GameObject fore, out GameObject loading)
+	{
+		ui = Host.Child(list, "PanelUI").AddComponent<UIPanel>();
+		back = Host.Child(list, "ScrollBarBackGround");
+		fore = Host.Child(list, "ScrollBarForeGround");
+		loading = Host.Child(list, "LoadingObj");
+		Promo(Host.Child(list, "Close"), ZALRIVIAButton.enumZALRIVIAButonType.Close);
+		return Host.Child(list, "PanelItems").AddComponent<UIPanel>();
+	}
+
+	// An item template: inactive, cloned once an app.
+	static void PromoItem(GameObject item, out UILabel title, out UILabel descr, out UILabel date, out UITexture icone)
+	{
+		title = Host.Child(item, "title").AddComponent<UILabel>();
+		descr = Host.Child(item, "descr").AddComponent<UILabel>();
+		date = Host.Child(item, "date").AddComponent<UILabel>();
+		icone = Host.Child(item, "icone").AddComponent<UITexture>();
+		item.SetActive(false);
 	}
 
 	static void SceneLoading()

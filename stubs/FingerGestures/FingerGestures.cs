@@ -1,5 +1,6 @@
 // Stand-in for FingerGestures (a touch gesture asset for Unity): per-finger down / tap / drag events
-// raised from the engine's touches (Input.touches only), with the default recognizers' settings.
+// raised from the engine's touches (Input.touches only), with the default recognizers' settings; as its
+// toolbox does, a tap or a long press also reaches the TBTap / TBLongPress of the object under the finger.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -26,10 +27,13 @@ public static class FingerGestures
 	{
 		public Vector2 start, last;
 		public float startTime;
-		public bool tap = true, dragging;
+		public bool tap = true, dragging, longPressed;	// tap: still within the tap's move tolerance
 	}
 
 	static readonly Dictionary<int, Finger> fingers = new Dictionary<int, Finger>();
+
+	// Seconds a still finger must be held for a long press (FingerGestures' LongPress default is 1 s).
+	const float LongPressDuration = 1f;
 
 	static FingerGestures()
 	{
@@ -63,8 +67,29 @@ public static class FingerGestures
 			fingers.Remove(t.fingerId);
 			if (f.dragging) OnFingerDragEnd?.Invoke(t.fingerId, pos);
 			else if (f.tap && t.phase == TouchPhase.Ended && (Defaults.Tap.MaxDuration <= 0f || Time.realtimeSinceStartup - f.startTime <= Defaults.Tap.MaxDuration))
+			{
 				OnFingerTap?.Invoke(t.fingerId, pos);
+				// Only SingleTap: nothing here recognizes double taps, so a DoubleTap TBTap is never raised.
+				TBTap tb = Pick<TBTap>(pos);
+				if (tb != null && tb.tapMode == TBTap.TapMode.SingleTap) tb.RaiseTap(t.fingerId, pos);
+			}
 		}
+		// Held fingers are checked every frame, touch or not; a long press fires once while still held.
+		foreach (KeyValuePair<int, Finger> kv in fingers)
+		{
+			Finger f = kv.Value;
+			if (!f.tap || f.longPressed || Time.realtimeSinceStartup - f.startTime + 1e-4f < LongPressDuration) continue;	// 1e-4: float clock
+			f.longPressed = true;
+			Pick<TBLongPress>(f.last)?.RaiseLongPress(kv.Key, f.last);
+		}
+	}
+
+	// The toolbox's pick: the collider hit by a ray from the main camera through the screen point.
+	static T Pick<T>(Vector2 pos) where T : Component
+	{
+		Camera cam = Camera.main;
+		RaycastHit hit;
+		return cam != null && Physics.Raycast(cam.ScreenPointToRay(pos), out hit) ? hit.collider.GetComponent<T>() : null;
 	}
 }
 

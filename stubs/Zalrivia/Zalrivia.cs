@@ -1,6 +1,14 @@
-// Stand-in for the maker's cross-promotion SDK (more-games and news lists, app of the day).
-// Opening a list tells the scene "ZALRIVIAListOpen", closing it "ZALRIVIAListClose"; a download opens the item's url.
+// Stand-in for the maker's cross-promotion SDK (more-games and news lists, app of the day, promo dialog).
+// The SDK's catalogue (downloaded from its maker's server in the real SDK) and its panel prefabs are given by
+// the host. Opening a list lays it out, tells the scene "ZALRIVIAListOpen" and fills it; closing destroys it
+// and tells "ZALRIVIAListClose". A download opens the item's url.
+using System.Collections.Generic;
 using UnityEngine;
+
+public class ZalriviaApp
+{
+	public string title, descr, date, url, pname, icon;
+}
 
 public class zalrivia : MonoBehaviour
 {
@@ -19,7 +27,10 @@ public class zalrivia : MonoBehaviour
 		}
 	}
 
+	public List<ZalriviaApp> moreGames = new List<ZalriviaApp>(), news = new List<ZalriviaApp>();
+	public GameObject moreGamesList, newsList, promoDialog; // the SDK's prefabs
 	public ZalriviaUIRoot uirootZalrivia;
+	internal GameObject open; // the open list or dialog
 	string dialogUrl; // the app shown by the promo dialog
 
 	static void Broadcast(string message)
@@ -35,37 +46,85 @@ public class zalrivia : MonoBehaviour
 			uirootZalrivia = new ZalriviaUIRoot();
 	}
 
-	public void showMoreGames() { Debug.Log("[zalrivia] showMoreGames"); Broadcast("ZALRIVIAListOpen"); }
-	public void showNews() { Debug.Log("[zalrivia] showNews"); Broadcast("ZALRIVIAListOpen"); }
+	void Open(GameObject template)
+	{
+		closeZALRIVIAItem();
+		open = (GameObject)Instantiate(template);
+	}
+
+	void ShowList(GameObject template)
+	{
+		Open(template);
+		open.SendMessage("ZALRIVIA_ResizeMeImFamous");
+		Broadcast("ZALRIVIAListOpen");
+		open.SendMessage("ZALRIVIA_JsonApiLoaded"); // the catalogue is at hand
+	}
+
+	public void showMoreGames() { Debug.Log("[zalrivia] showMoreGames"); ShowList(moreGamesList); }
+	public void showNews() { Debug.Log("[zalrivia] showNews"); ShowList(newsList); }
 	public void broadcastCloseList() { Broadcast("ZALRIVIAListClose"); }
 	public void clean(bool all) { Debug.Log("[zalrivia] clean"); }
-	public void closeZALRIVIAItem() { Debug.Log("[zalrivia] closeZALRIVIAItem"); }
+
+	public void closeZALRIVIAItem()
+	{
+		if (open != null)
+			Destroy(open);
+	}
 
 	// The promo dialog shows the app of the day, if one is ready.
 	public void onClickAppofDay()
 	{
 		Debug.Log("[zalrivia] onClickAppofDay");
 		dialogUrl = AppOfTheDayU5.Instance ? AppOfTheDayU5.Instance.key : null;
-	}
-
-	public void DialogDownload()
-	{
 		if (!string.IsNullOrEmpty(dialogUrl))
-			Application.OpenURL(dialogUrl);
+			Open(promoDialog);
 	}
 
+	public void DialogDownload() { Application.OpenURL(dialogUrl); }
 	public void newsDownload(ZALRIVIANewsItem item) { Application.OpenURL(item.url); }
 	public void moreGamesDownload(ZALRIVIAMoreGameItem item) { Application.OpenURL(item.url); }
 }
 
-// The SDK's UI root; its lists have no items here.
+// The SDK's UI root: fills the open list, one item (cloned from the inactive "Item" under PanelItems) an app.
 public class ZalriviaUIRoot
 {
-	public void DisplayNews() { Debug.Log("[zalrivia] DisplayNews"); }
-	public void DisplayMoreGames() { Debug.Log("[zalrivia] DisplayMoreGames"); }
+	static T Item<T>(UIPanel panel) where T : Component
+	{
+		GameObject template = panel.transform.Find("Item").gameObject;
+		var item = (GameObject)Object.Instantiate(template);
+		item.transform.parent = template.transform.parent;
+		item.SetActive(true);
+		return item.GetComponent<T>();
+	}
+
+	public void DisplayNews()
+	{
+		List<ZalriviaApp> apps = zalrivia.Instance.news;
+		UIPanel panel = zalrivia.Instance.open.GetComponent<ZALRIVIANewsBase>().PanelItems;
+		for (int i = 0; i < apps.Count; i++)
+		{
+			var item = Item<ZALRIVIANewsItem>(panel);
+			item.title.text = apps[i].title; item.descr.text = apps[i].descr; item.date.text = apps[i].date;
+			item.id = i; item.url = apps[i].url; item.pname = apps[i].pname;
+			ZALRIVIAImgCacheManager.Instance.getImage(apps[i].icon, item.icone);
+		}
+	}
+
+	public void DisplayMoreGames()
+	{
+		List<ZalriviaApp> apps = zalrivia.Instance.moreGames;
+		UIPanel panel = zalrivia.Instance.open.GetComponent<ZALRIVIAMoreGamesBase>().PanelItems;
+		for (int i = 0; i < apps.Count; i++)
+		{
+			var item = Item<ZALRIVIAMoreGameItem>(panel);
+			item.title.text = apps[i].title; item.descr.text = apps[i].descr; item.date.text = apps[i].date;
+			item.id = i; item.url = apps[i].url; item.pname = apps[i].pname;
+			ZALRIVIAImgCacheManager.Instance.getImage(apps[i].icon, item.icone);
+		}
+	}
 }
 
-// The app-of-the-day button's component: the plugin tells it which app is ready.
+// The app-of-the-day button's component: the plugin tells it which app is ready (its key is the app's url).
 public class AppOfTheDayU5 : MonoBehaviour
 {
 	static AppOfTheDayU5 instance;

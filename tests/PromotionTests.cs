@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+using static PlayerSession;
+
+// Cross-promotion: the SDK's buttons, lists, items, app of the day and icon cache on the home scene (issue 8).
+public class PromotionTests
+{
+	static string Home()
+	{
+		string data = Directory.CreateTempSubdirectory("promotion-").FullName;
+		Environment.SetEnvironmentVariable("GAME_DATA", data);
+		Host.Reset();
+		Scenes.RegisterAll();
+		Host.LoadScene("MenuScene");
+		Host.Frames(2);
+		return data;
+	}
+
+	// The player's commands, run here; returns what they printed.
+	static string Run(string script)
+	{
+		TextWriter console = Console.Out;
+		var output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			foreach (string line in script.Split('\n'))
+				Commands.Run(line);
+		}
+		finally { Console.SetOut(console); }
+		return output.ToString();
+	}
+
+	[Fact]
+	public void ButtonsOpenOneListAtATimeCloseItAndOpenTheMakersPage()
+	{
+		Home();
+		string output = Run("click ZALRIVIAMoreGames\nscene\nclick ZALRIVIANews\nframes 1\nscene\nclick Close\nscene\nclick ZALRIVIALogo");
+		Assert.Contains("  MoreGamesList(Clone)", After(output, "scene", 0));
+		Assert.DoesNotContain("MoreGamesList", After(output, "scene", 1));
+		Assert.Contains("  NewsList(Clone)", After(output, "scene", 1));
+		Assert.DoesNotContain("List(Clone)", After(output, "scene", 2));
+		Assert.Contains("[url] http://m.gamestudio.example/?os=android", After(output, "click ZALRIVIALogo"));
+		Assert.DoesNotContain("[error]", output);
+	}
+
+	[Fact]
+	public void ListsCloseOnEscapeAndLayOutByOrientation()
+	{
+		foreach (var (width, height, clip, bar) in new[] { (720, 1280, new Vector4(0, -300, 960, 700), 600f), (1280, 720, new Vector4(0, -100, 960, 300), 300f) })
+		{
+			Home();
+			Host.SetScreen(width, height, 160f);
+			Run("click ZALRIVIANews");
+			ZALRIVIANewsBase list = UnityEngine.Object.FindObjectOfType<ZALRIVIANewsBase>();
+			Assert.Equal(clip, list.PanelItems.clipRange);
+			Assert.Equal(bar, list.ScrollBarBackGround.transform.localScale.y);
+			Assert.Equal(bar + 2, list.ScrollBarForeGround.transform.localScale.y);
+			Assert.DoesNotContain("NewsList", Run("key Escape\nscene"));
+		}
+	}
+
+	[Fact]
+	public void ListItemsShowTheCatalogueAndDownloadTheirApp()
+	{
+		Home();
+		string output = Run("click ZALRIVIAMoreGames\nwait 0.2\nshow Item(Clone)/title\nclick Item(Clone)\n"
+			+ "click ZALRIVIANews\nwait 0.2\nshow Item(Clone)/title\nclick Item(Clone)");
+		Assert.Contains("MoreGamesList(Clone)/PanelItems/Item(Clone)/title active=True pos=(0.0, 90.0, 0.0) text=\"Sample game\"", output);
+		Assert.Contains("[url] market://details?id=sample.app", After(output, "click Item(Clone)", 0));
+		Assert.Contains("NewsList(Clone)/PanelItems/Item(Clone)/title active=True pos=(0.0, 90.0, 0.0) text=\"Sample news\"", output);
+		Assert.Contains("[url] market://details?id=sample.news", After(output, "click Item(Clone)", 1));
+	}
+
+	[Fact]
+	public void AppOfTheDayFromThePluginOpensThePromoDialog()
+	{
+		Home();
+		string output = Run("click NGUIButtonAppOfTheDayAndroid\nscene\nsend Plugin Zalrivia_AppOfTheDayReady market://details?id=day.app\n"
+			+ "click NGUIButtonAppOfTheDayAndroid\nscene\nclick Download\nscene\nclick NGUIButtonAppOfTheDayAndroid\nclick PromoDialog(Clone)/Close\nscene");
+		Assert.DoesNotContain("PromoDialog", After(output, "scene", 0));	// no app of the day yet
+		Assert.Contains("  PromoDialog(Clone)", After(output, "scene", 1));
+		Assert.Contains("[url] market://details?id=day.app", After(output, "click Download"));
+		Assert.DoesNotContain("PromoDialog", After(output, "scene", 2));
+		Assert.DoesNotContain("[url]", After(output, "click PromoDialog(Clone)/Close"));
+		Assert.DoesNotContain("PromoDialog", After(output, "scene", 3));
+	}
+
+	[Fact]
+	public void IconsAreDownloadedCachedAsFilesAndLoadedFromThem()
+	{
+		byte[] png = new Texture2D(3, 2, TextureFormat.ARGB32, false).EncodeToPNG();
+		var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		string site = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+		free.Stop();
+		string data = Home();
+		zalrivia.Instance.moreGames = new[] { "icon.png", "missing.png", null }
+			.Select(icon => new ZalriviaApp { title = "t", url = "market://details?id=a", icon = icon == null ? "" : site + icon }).ToList();
+		List<UITexture> Icons()
+		{
+			Run("click ZALRIVIAMoreGames\nwait 0.2");
+			Transform items = UnityEngine.Object.FindObjectOfType<ZALRIVIAMoreGamesBase>().PanelItems.transform;
+			return items.Cast<Transform>().Skip(1).Select(t => t.GetComponent<ZALRIVIAMoreGameItem>().icone).ToList();
+		}
+
+		List<UITexture> icons;
+		using (var http = new HttpListener())
+		{
+			http.Prefixes.Add(site);
+			http.Start();
+			Task.Run(() =>
+			{
+				while (http.IsListening)
+				{
+					HttpListenerContext c = http.GetContext();
+					if (c.Request.Url.AbsolutePath == "/icon.png") c.Response.OutputStream.Write(png, 0, png.Length);
+					else c.Response.StatusCode = 404;
+					c.Response.Close();
+				}
+			});
+			icons = Icons();
+		}
+		string file = Path.Combine(data, ZALRIVIAImgCacheManager.Txt2Alphanumeric(site + "icon.png"));
+		Assert.Equal(png, File.ReadAllBytes(file));
+		Assert.Equal((3, 2), (icons[0].mainTexture.width, icons[0].mainTexture.height));
+		Assert.False(icons[1].gameObject.activeSelf);
+		Assert.True(icons[2].gameObject.activeSelf);
+		Assert.Null(icons[2].mainTexture);
+		Assert.Single(Directory.GetFiles(data, "http*"));	// nothing cached for the failed url
+
+		// The server is gone: the cached icon comes from its file.
+		icons = Icons();
+		Assert.Equal((3, 2), (icons[0].mainTexture.width, icons[0].mainTexture.height));
+		Assert.False(icons[1].gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void CacheFileNamesKeepOnlyLowercaseLettersAndDigits()
+	{
+		Assert.Equal("http1270018080icon1png", ZALRIVIAImgCacheManager.Txt2Alphanumeric("  HTTP://127.0.0.1:8080/Icon_1.png "));
+		Assert.Equal("", ZALRIVIAImgCacheManager.Txt2Alphanumeric("é-!/"));
+		Assert.Equal("", ZALRIVIAImgCacheManager.Txt2Alphanumeric(null));
+	}
+}
