@@ -157,21 +157,6 @@ public class HomeTests
 		MyInApp.Instance.checkL();	// the cached edition follows this folder's saved licence: lite
 	}
 
-	// The player's commands, run here; returns what they printed.
-	static string Commands(string script)
-	{
-		TextWriter console = Console.Out;
-		var output = new StringWriter();
-		Console.SetOut(output);
-		try
-		{
-			foreach (string line in script.Split('\n'))
-				global::Commands.Run(line);
-		}
-		finally { Console.SetOut(console); }
-		return output.ToString();
-	}
-
 	[Fact]
 	public void VideoLevelsPlayTheRewardedVideoFirst()
 	{
@@ -183,7 +168,7 @@ public class HomeTests
 		Host.LoadScene("MenuScene");
 		Host.Frames(2);
 
-		string output = Commands("load MenuSceneLevel\nwait 2\nshow txtWorld\ncollide CubeLevel1/CubeBody BBBody\nframes 5");
+		string output = RunHere("load MenuSceneLevel\nwait 2\nshow txtWorld\ncollide CubeLevel1/CubeBody BBBody\nframes 5");
 		Assert.Contains("text=\"World 3/45\"", output);
 		Assert.Contains("[ads] show rewardedVideoZone", output);
 		Assert.Equal(("SceneGameBase", 21), (Application.loadedLevelName, GlobalVariable.Instance.LevelToLoad));
@@ -191,13 +176,13 @@ public class HomeTests
 		foreach (ShowResult result in new[] { ShowResult.Skipped, ShowResult.Failed })
 		{
 			Host.AdResult = result;
-			output = Commands("load MenuSceneLevel\nwait 2\ncollide CubeLevel1/CubeBody BBBody\nframes 5");
+			output = RunHere("load MenuSceneLevel\nwait 2\ncollide CubeLevel1/CubeBody BBBody\nframes 5");
 			Assert.Contains("UnityAdsResult : " + result, output);
 			Assert.Equal("MenuSceneLevel", Application.loadedLevelName);
 		}
 
 		Host.AdsReady = false;
-		output = Commands("wait 2\ncollide CubeLevel1/CubeBody BBBody\nframes 2\nshow UIRootNoAdsAvailable(Clone)\nkey Escape\nscene");
+		output = RunHere("wait 2\ncollide CubeLevel1/CubeBody BBBody\nframes 2\nshow UIRootNoAdsAvailable(Clone)\nkey Escape\nscene");
 		Assert.DoesNotContain("[ads]", output);
 		Assert.Contains("UIRootNoAdsAvailable(Clone) active=True", output);
 		Assert.DoesNotContain("UIRootNoAdsAvailable", After(output, "scene"));	// Escape closes the notice

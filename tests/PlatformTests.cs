@@ -208,14 +208,4 @@ public class PlatformTests
 		Scenes.RegisterAll();
 		SecurePrefs.reloadKey();	// the device's key: this folder's
 	}
-
-	static string Capture(Action act)
-	{
-		TextWriter console = Console.Out;
-		var output = new StringWriter();
-		Console.SetOut(output);
-		try { act(); }
-		finally { Console.SetOut(console); }
-		return output.ToString();
-	}
 }

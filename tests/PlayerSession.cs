@@ -46,6 +46,23 @@ public sealed class PlayerSession
 		}
 	}
 
+	// What an action run in this process prints.
+	public static string Capture(Action act)
+	{
+		TextWriter console = Console.Out;
+		var output = new StringWriter();
+		Console.SetOut(output);
+		try { act(); }
+		finally { Console.SetOut(console); }
+		return output.ToString();
+	}
+
+	// The player's commands, run in this process; returns what they printed.
+	public static string RunHere(string script)
+	{
+		return Capture(() => { foreach (string line in script.Split('\n')) Commands.Run(line); });
+	}
+
 	// What the nth run of a command printed (the player echoes each command as "> command").
 	public static string After(string output, string command, int nth = 0)
 	{

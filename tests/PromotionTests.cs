@@ -22,26 +22,11 @@ public class PromotionTests
 		return data;
 	}
 
-	// The player's commands, run here; returns what they printed.
-	static string Run(string script)
-	{
-		TextWriter console = Console.Out;
-		var output = new StringWriter();
-		Console.SetOut(output);
-		try
-		{
-			foreach (string line in script.Split('\n'))
-				Commands.Run(line);
-		}
-		finally { Console.SetOut(console); }
-		return output.ToString();
-	}
-
 	[Fact]
 	public void ButtonsOpenOneListAtATimeCloseItAndOpenTheMakersPage()
 	{
 		Home();
-		string output = Run("click ZALRIVIAMoreGames\nscene\nclick ZALRIVIANews\nframes 1\nscene\nclick Close\nscene\nclick ZALRIVIALogo");
+		string output = RunHere("click ZALRIVIAMoreGames\nscene\nclick ZALRIVIANews\nframes 1\nscene\nclick Close\nscene\nclick ZALRIVIALogo");
 		Assert.Contains("  MoreGamesList(Clone)", After(output, "scene", 0));
 		Assert.DoesNotContain("MoreGamesList", After(output, "scene", 1));
 		Assert.Contains("  NewsList(Clone)", After(output, "scene", 1));
@@ -57,12 +42,12 @@ public class PromotionTests
 		{
 			Home();
 			Host.SetScreen(width, height, 160f);
-			Run("click ZALRIVIANews");
+			RunHere("click ZALRIVIANews");
 			ZALRIVIANewsBase list = UnityEngine.Object.FindObjectOfType<ZALRIVIANewsBase>();
 			Assert.Equal(clip, list.PanelItems.clipRange);
 			Assert.Equal(bar, list.ScrollBarBackGround.transform.localScale.y);
 			Assert.Equal(bar + 2, list.ScrollBarForeGround.transform.localScale.y);
-			Assert.DoesNotContain("NewsList", Run("key Escape\nscene"));
+			Assert.DoesNotContain("NewsList", RunHere("key Escape\nscene"));
 		}
 	}
 
@@ -70,7 +55,7 @@ public class PromotionTests
 	public void ListItemsShowTheCatalogueAndDownloadTheirApp()
 	{
 		Home();
-		string output = Run("click ZALRIVIAMoreGames\nwait 0.2\nshow Item(Clone)/title\nclick Item(Clone)\n"
+		string output = RunHere("click ZALRIVIAMoreGames\nwait 0.2\nshow Item(Clone)/title\nclick Item(Clone)\n"
 			+ "click ZALRIVIANews\nwait 0.2\nshow Item(Clone)/title\nclick Item(Clone)");
 		Assert.Contains("MoreGamesList(Clone)/PanelItems/Item(Clone)/title active=True pos=(0.0, 90.0, 0.0) text=\"Sample game\"", output);
 		Assert.Contains("[url] market://details?id=sample.app", After(output, "click Item(Clone)", 0));
@@ -82,7 +67,7 @@ public class PromotionTests
 	public void AppOfTheDayFromThePluginOpensThePromoDialog()
 	{
 		Home();
-		string output = Run("click NGUIButtonAppOfTheDayAndroid\nscene\nsend Plugin Zalrivia_AppOfTheDayReady market://details?id=day.app\n"
+		string output = RunHere("click NGUIButtonAppOfTheDayAndroid\nscene\nsend Plugin Zalrivia_AppOfTheDayReady market://details?id=day.app\n"
 			+ "click NGUIButtonAppOfTheDayAndroid\nscene\nclick Download\nscene\nclick NGUIButtonAppOfTheDayAndroid\nclick PromoDialog(Clone)/Close\nscene");
 		Assert.DoesNotContain("PromoDialog", After(output, "scene", 0));	// no app of the day yet
 		Assert.Contains("  PromoDialog(Clone)", After(output, "scene", 1));
@@ -105,7 +90,7 @@ public class PromotionTests
 			.Select(icon => new ZalriviaApp { title = "t", url = "market://details?id=a", icon = icon == null ? "" : site + icon }).ToList();
 		List<UITexture> Icons()
 		{
-			Run("click ZALRIVIAMoreGames\nwait 0.2");
+			RunHere("click ZALRIVIAMoreGames\nwait 0.2");
 			Transform items = UnityEngine.Object.FindObjectOfType<ZALRIVIAMoreGamesBase>().PanelItems.transform;
 			return items.Cast<Transform>().Skip(1).Select(t => t.GetComponent<ZALRIVIAMoreGameItem>().icone).ToList();
 		}
