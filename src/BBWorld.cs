@@ -6,6 +6,11 @@ using UnityEngine;
 /// </summary>
 public class BBWorld : MonoBehaviour {
 
+	// The world is made after GameManager.StartGame clears the field: hand this one to it.
+	void Start() {
+		GameManager.Instance.bbWorldScene = this;
+	}
+
 	public void showSwipe() {
 		setSwipe(true);
 	}

@@ -345,7 +345,7 @@ public class GameManager : MonoBehaviour {
 					bbWorldScene.killSwipe();
 				}
 			}
-			if(testEditor && bbWorldScene!=null) {
+			if(testEditor) {
 				bbWorldScene.hideSwipe();
 			}
 			if(!testEditor && !isBuildingMode) {

@@ -119,6 +119,23 @@ public class LevelTests
 		Assert.Contains("[audio] swingSound", After(output, "tap 640 360", 2));
 	}
 
+
+	// Issue 12: the world hands itself to GameManager; its swipe hint shows after the intro of levels 2 and 3 only,
+	// goes once the level is lost, and stays hidden in the editor's test play.
+	[Fact]
+	public void TheSwipeHintShowsOnLevelsTwoAndThreeUntilTheLevelEnds()
+	{
+		var session = new PlayerSession(Pref("lvlCreated", "Mine\t101\tdev\tAnn\n") + Pref("101", EditorTests.GoodLevel));
+		string output = session.Run("load SceneGameBase\n" + Ready + "show Monde001Day/Swipe\n" + Bubbles(2) + "wait 5\nclick ButtonNext\n"
+			+ "show Monde001Day/Swipe\nclick ButtonSkipIntro\nwait 0.5\nshow Monde001Day/Swipe\n" + LoseAll + "show Monde001Day/Swipe\n"
+			+ "load MondeSelection\nclick BtnPlayMyLevels\nwait 1.2\nclick Item(Clone)\nwait 6\nshow ButtonPause\nshow Monde001Day/Swipe\n", "--api", Server.NoServer);
+		Assert.Contains("no object Monde001Day/Swipe", After(output, "show Monde001Day/Swipe", 0));
+		Assert.Contains("active=False", After(output, "show Monde001Day/Swipe", 1));
+		Assert.Contains("active=True", After(output, "show Monde001Day/Swipe", 2));
+		Assert.Contains("no object Monde001Day/Swipe", After(output, "show Monde001Day/Swipe", 3));
+		Assert.Contains("active=True", After(output, "show ButtonPause"));
+		Assert.Contains("active=False", After(output, "show Monde001Day/Swipe", 4));
+	}
 	[Fact]
 	public void PauseFreezesTheLevelUntilTheMenuResumesIt()
 	{

@@ -133,11 +133,14 @@ public static partial class Scenes
 
 	// A world backdrop: the level's camera (it starts the intro as the level loads), the island, the sea that
 	// takes what falls in, SolCube (the centre the camera turns around) and Repere (what the camera must show);
-	// a palm tree, clouds turning around SolCube and a sun (or a moon at night); the boat world's turning cannon.
+	// a palm tree, clouds turning around SolCube and a sun (or a moon at night); the boat world's turning cannon;
+	// BBWorld with its swipe hint "Swipe", hidden until the intro ends.
 	static GameObject World(string name, bool editorSea)
 	{
 		GameObject root = Host.Prefab(name);
 		root.tag = "BubbleWorld";
+		root.AddComponent<BBWorld>();
+		Host.Child(root, "Swipe").SetActive(false);
 		GameObject camera = Host.Child(root, "Camera");
 		camera.tag = "MainCamera";
 		camera.transform.localPosition = new Vector3(0f, 0.5f, -30f);
