@@ -13,7 +13,7 @@ public class EditorTests
 	// ---- the jobs, driven from the player ----
 
 	// Saved levels in the prefs file: the "lvlCreated" list and each level's text under its id.
-	static PlayerSession Saved(params (string name, string id, string text)[] levels)
+	internal static PlayerSession Saved(params (string name, string id, string text)[] levels)
 	{
 		string list = string.Concat(levels.Select(l => l.name + "\t" + l.id + "\tdev\tAnn\n"));
 		return new PlayerSession(Pref("lvlCreated", list) + string.Concat(levels.Select(l => Pref(l.id, l.text))));

@@ -125,8 +125,7 @@ public class LevelTests
 	[Fact]
 	public void TheSwipeHintShowsOnLevelsTwoAndThreeUntilTheLevelEnds()
 	{
-		var session = new PlayerSession(Pref("lvlCreated", "Mine\t101\tdev\tAnn\n") + Pref("101", EditorTests.GoodLevel));
-		string output = session.Run("load SceneGameBase\n" + Ready + "show Monde001Day/Swipe\n" + Bubbles(2) + "wait 5\nclick ButtonNext\n"
+		string output = EditorTests.Saved(("Mine", "101", EditorTests.GoodLevel)).Run("load SceneGameBase\n" + Ready + "show Monde001Day/Swipe\n" + Bubbles(2) + "wait 5\nclick ButtonNext\n"
 			+ "show Monde001Day/Swipe\nclick ButtonSkipIntro\nwait 0.5\nshow Monde001Day/Swipe\n" + LoseAll + "show Monde001Day/Swipe\n"
 			+ "load MondeSelection\nclick BtnPlayMyLevels\nwait 1.2\nclick Item(Clone)\nwait 6\nshow ButtonPause\nshow Monde001Day/Swipe\n", "--api", Server.NoServer);
 		Assert.Contains("no object Monde001Day/Swipe", After(output, "show Monde001Day/Swipe", 0));
