@@ -238,11 +238,19 @@ public class EditorTests
 	}
 
 	// From the menu, a saved level opened in the editor, saved again, then the share question answered.
-	static string ShareSaved(string level, string answer, string api)
+	static string ShareSaved(string level, string answer, string api, string then = "")
 	{
 		return Saved(("Good", "101", level)).Run("load MondeSelection\nclick BtnLoadLevel\nwait 1.2\nclick Item(Clone)\nframes 2\n"
 			+ "click BtnSaveFile\nwait 0.6\nclick BtnSave\nwait 0.6\nclick PanelDialog\nwait 1.2\nclick PanelAsk/" + answer + "\nwait 0.6\n"
-			+ "show PanelAsk\nshow PanelDialog\nshow PanelDialog/Label1\nshow PanelDialog/Label2\n", "--api", api);
+			+ "show PanelAsk\nshow PanelDialog\nshow PanelDialog/Label1\nshow PanelDialog/Label2\n" + then, "--api", api);
+	}
+
+	// The dialog of a refused share, once closed, gives the editor its input back (issue 13).
+	[Fact]
+	public void AfterARefusedShareBackLeavesTheEditor()
+	{
+		string output = ShareSaved(GoodLevel.Replace("CageWithBB,d", "Barrel,d"), "BtnLeft", Server.NoServer, "click PanelDialog\nwait 1.2\nkey Escape\nframes 2\nscene\n");
+		Assert.Contains("scene MondeSelection", After(output, "scene"));
 	}
 
 	[Fact]

@@ -186,8 +186,6 @@ public static partial class Scenes
 		EdUi(panelFile.saveAsBtn.gameObject, "Background").AddComponent<UISprite>();
 		EdButton(file, "BtnClose", enumButton.CloseFile);
 
-		editor.PanelDialog = EdDialog(root);
-
 		GameObject ask = EdUi(root, "PanelAsk");
 		ask.transform.localPosition = new Vector3(0f, -800f, -100f);
 		EdTween<TweenPosition>(ask);
@@ -195,6 +193,7 @@ public static partial class Scenes
 		panelAsk.label = EdUi(ask, "Label").AddComponent<UILabel>();
 		panelAsk.btnLeft = EdButton(ask, "BtnLeft", enumButton.None).AddComponent<UIButton>();
 		panelAsk.btnRight = EdButton(ask, "BtnRight", enumButton.None).AddComponent<UIButton>();
+		editor.PanelDialog = EdDialog(root);
 
 		GameObject directions = EdUi(root, "PanelDirectionalTouch");
 		editor.PanelDirectionalTouch = directions.AddComponent<UIPanel>();
