@@ -146,10 +146,9 @@ public static class Commands
 			b.AddComponent<SphereCollider>();
 		}
 		Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
-		if ((ca != null && ca.isTrigger) || (cb != null && cb.isTrigger))
-			Host.Trigger(a, b);
-		else
-			Host.Collide(a, b, speed);
+		bool trigger = (ca != null && ca.isTrigger) || (cb != null && cb.isTrigger);
+		if (!(trigger ? Host.Trigger(a, b) : Host.Collide(a, b, speed)))
+			Console.WriteLine("no contact: a collider is disabled or its object inactive");
 		if (passing)
 			UnityEngine.Object.Destroy(b);
 		Host.Frame();

@@ -107,6 +107,16 @@ public class HomeTests
 		Assert.Contains("scene Cinematic001-01", s.Run("load MenuSceneLevel\nwait 2\ncollide CubeLevel1/CubeBody BBBody\nframes 5\nscene\n"));
 	}
 
+	// A level cube takes no hit while the world panel slides in, and starts its level once it has landed (issue 14).
+	[Fact]
+	public void ALevelCubeTakesNoHitUntilThePanelLands()
+	{
+		string output = new PlayerSession(L(1, 3) + L(2, 0) + "llast\tint\t2\n").Run("collide ButtonPlay BBBody\nwait 1\nframes 2\n"
+			+ "collide CubeLevel2/CubeBody BBBody\nwait 2\nscene\ncollide CubeLevel2/CubeBody BBBody\nwait 2\nscene\n");
+		Assert.Contains("scene MenuSceneLevel", After(output, "scene", 0));
+		Assert.Contains("scene SceneGameBase", After(output, "scene", 1));
+	}
+
 	[Fact]
 	public void FullVersionIsBoughtOnlyByTheTestsOwnCallAndGatesTheLevels()
 	{

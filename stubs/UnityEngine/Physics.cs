@@ -205,22 +205,33 @@ namespace UnityEngine
 	public static partial class Host
 	{
 		// A contact between a and b: OnCollisionEnter(Collision) on both sides (and on each side's rigidbody
-		// object when the rigidbody sits on a parent, as Unity sends to both).
-		public static void Collide(GameObject a, GameObject b, float speed)
+		// object when the rigidbody sits on a parent, as Unity sends to both). None when either side takes none.
+		public static bool Collide(GameObject a, GameObject b, float speed)
 		{
+			if (!Takes(a) || !Takes(b)) return false;
 			Collision ca = Contact(b, a, speed), cb = Contact(a, b, speed);
 			Send(a, "OnCollisionEnter", ca);
 			Send(b, "OnCollisionEnter", cb);
+			return true;
+		}
+
+		// As in Unity, a disabled collider, or an inactive object, takes no contact.
+		static bool Takes(GameObject go)
+		{
+			Collider c = go.GetComponent<Collider>();
+			return go.activeInHierarchy && (c == null || c.enabled);
 		}
 
 		// b's collider enters a's trigger and the reverse: OnTriggerEnter then OnTriggerStay(Collider).
-		public static void Trigger(GameObject a, GameObject b)
+		public static bool Trigger(GameObject a, GameObject b)
 		{
+			if (!Takes(a) || !Takes(b)) return false;
 			Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
 			Send(a, "OnTriggerEnter", cb);
 			Send(b, "OnTriggerEnter", ca);
 			Send(a, "OnTriggerStay", cb);
 			Send(b, "OnTriggerStay", ca);
+			return true;
 		}
 
 		// The Collision that `self` receives about `other`.
