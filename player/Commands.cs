@@ -46,6 +46,11 @@ public static class Commands
 			Host.Frame();
 			break;
 		case "send":
+			if (a.Length > 2 && (a[2] == "transactionOk" || a[2] == "transactionNok"))
+			{
+				Console.WriteLine("! purchase answers come only from the billing service");
+				break;
+			}
 			GameObject target = Find(a[1]);
 			if (a.Length > 3)
 				target.SendMessage(a[2], Arg(string.Join(" ", a.Skip(3))));

@@ -30,7 +30,8 @@ public class CommunityTests
 	static PlayerSession Full()
 	{
 		var s = new PlayerSession();
-		Assert.Contains("onBuyAndroid : InAppBuyed", s.Run("load MenuSceneLevel\nwait 2\nsend Plugin transactionOk 6/ANDROID_PRODUCT_ID\nwait 2\n"));
+		s.StartHere();
+		Assert.Contains("onBuyAndroid : InAppBuyed", Capture(() => PluginScript.Instance.transactionOk("6/ANDROID_PRODUCT_ID")));
 		return s;
 	}
 

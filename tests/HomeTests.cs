@@ -121,9 +121,10 @@ public class HomeTests
 	public void FullVersionIsBoughtOnlyByTheTestsOwnCallAndGatesTheLevels()
 	{
 		PlayerSession s = new PlayerSession("w2\tstring\t2;0;True\n");
-		string lite = s.Run("load MenuSceneLevel\nwait 2\ntags CubeSelectLevel\nshow BubbleBlastRectangleGetMoreLevels\n"
+		string lite = s.Run("load MenuSceneLevel\nsend Plugin transactionOk 6/ANDROID_PRODUCT_ID\nwait 2\ntags CubeSelectLevel\nshow BubbleBlastRectangleGetMoreLevels\n"
 			+ "collide WorldNext BBBody\nwait 5\ncollide WorldNext BBBody\nwait 5\nshow txtWorld\nshow txtWorldLocked\nshow CubeLevel1/CubeBody/VideoImage\n"
 			+ "collide BubbleBlastRectangleGetMoreLevels/CubeBody BBBody\nwait 1.5\ntags CubeSelectLevel\nprefs\n");
+		Assert.Contains("! purchase answers come only from the billing service", lite);	// the player's send
 		Assert.Contains("CubeSelectLevel: 10", After(lite, "tags CubeSelectLevel"));
 		Assert.Contains("active=True", After(lite, "show BubbleBlastRectangleGetMoreLevels"));
 		Assert.Contains("text=\"World 3/45\"", After(lite, "show txtWorld"));
@@ -137,12 +138,13 @@ public class HomeTests
 		Assert.DoesNotMatch("(?m)^l = .", After(lite, "prefs"));
 
 		// The next start restores purchases; then the test's own store answer: bought, then refunded.
-		string full = s.Run("load MenuSceneLevel\nwait 2\nsend Plugin transactionOk 6/ANDROID_PRODUCT_ID\nwait 2\ntags CubeSelectLevel\n"
-			+ "show BubbleBlastRectangleGetMoreLevels\nshow CubeLevel21/CubeBody/VideoImage\nshow txtStarsCount\nprefs\n"
-			+ "collide WorldNext BBBody\nwait 5\nshow txtWorldLocked\n"
-			+ "send Plugin transactionOk 7/ANDROID_PRODUCT_ID\nwait 2\ntags CubeSelectLevel\nshow BubbleBlastRectangleGetMoreLevels\n");
-		Assert.Contains("[plugin] Inapp.loadPurchaseDetails", full);
-		string bought = After(full, "send Plugin transactionOk 6/ANDROID_PRODUCT_ID");
+		Assert.Contains("[plugin] Inapp.loadPurchaseDetails", Capture(s.StartHere));
+		RunHere("load MenuSceneLevel\nwait 2");
+		string bought = Capture(() => PluginScript.Instance.transactionOk("6/ANDROID_PRODUCT_ID"));
+		string full = RunHere("wait 2\ntags CubeSelectLevel\nshow BubbleBlastRectangleGetMoreLevels\nshow CubeLevel21/CubeBody/VideoImage\nshow txtStarsCount\nprefs\n"
+			+ "collide WorldNext BBBody\nwait 5\nshow txtWorldLocked");
+		PluginScript.Instance.transactionOk("7/ANDROID_PRODUCT_ID");
+		full += RunHere("wait 2\ntags CubeSelectLevel\nshow BubbleBlastRectangleGetMoreLevels");
 		Assert.Contains("[plugin] Adskit.hideAds 0", bought);
 		Assert.Contains("[plugin] GameServices.Achievements.unlock ACHIEVEMENT_ID_PurchasedAllLevels", bought);
 		Assert.Contains("CubeSelectLevel: 50", After(full, "tags CubeSelectLevel"));

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 // Runs the player as a user does: a child process with commands on standard input, and its own
@@ -44,6 +45,18 @@ public sealed class PlayerSession
 			p.WaitForExit();
 			return output + error.Result;
 		}
+	}
+
+	// The player's start in this process, on this session's folder: its key and edition, then MenuScene.
+	public void StartHere()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA", Data);
+		Host.Reset();
+		SecurePrefs.reloadKey();
+		MyInApp.Instance.checkL();
+		Scenes.RegisterAll();
+		Host.LoadScene("MenuScene");
+		Host.Frames(2);
 	}
 
 	// What an action run in this process prints.
