@@ -10,6 +10,14 @@ public static class Program
 		for (int i = 0; i + 1 < args.Length; i++)
 			if (args[i] == "--api")
 				GlobalVars.Instance.urlApi = args[i + 1];
+			else if (args[i] == "--ads") // the ad service's answer; none: no ad ready
+			{
+				Host.AdsReady = args[i + 1] != "none";
+				if (Host.AdsReady)
+					Host.AdResult = Enum.Parse<UnityEngine.Advertisements.ShowResult>(args[i + 1], true);
+			}
+			else if (args[i] == "--icons")
+				Scenes.Icons = args[i + 1];
 		Scenes.RegisterAll();
 		Host.LoadScene("MenuScene");
 		Host.Frames(2);

@@ -20,6 +20,10 @@ public static partial class Scenes
 		Promotion();
 	}
 
+	// Where the sample catalogue's icons are fetched from (--icons); none by default.
+	public static string Icons = "";
+	static string Icon(string file) { return Icons == "" ? "" : Icons + "/" + file; }
+
 	// The cross-promotion SDK's UI: its buttons, the icon cache, its prefabs, and a sample catalogue.
 	static void Promotion()
 	{
@@ -32,8 +36,8 @@ public static partial class Scenes
 		day.AddComponent<ZALRIVIAAppOfDayBase>();
 
 		zalrivia sdk = zalrivia.Instance;
-		sdk.moreGames = new List<ZalriviaApp> { new ZalriviaApp { title = "Sample game", descr = "A game", date = "2014-01-01", url = "market://details?id=sample.app", pname = "sample.app", icon = "" } };
-		sdk.news = new List<ZalriviaApp> { new ZalriviaApp { title = "Sample news", descr = "A news", date = "2014-01-02", url = "market://details?id=sample.news", pname = "sample.news", icon = "" } };
+		sdk.moreGames = new List<ZalriviaApp> { new ZalriviaApp { title = "Sample game", descr = "A game", date = "2014-01-01", url = "market://details?id=sample.app", pname = "sample.app", icon = Icon("game.png") } };
+		sdk.news = new List<ZalriviaApp> { new ZalriviaApp { title = "Sample news", descr = "A news", date = "2014-01-02", url = "market://details?id=sample.news", pname = "sample.news", icon = Icon("news.png") } };
 
 		sdk.moreGamesList = Host.Prefab("MoreGamesList");
 		var more = sdk.moreGamesList.AddComponent<ZALRIVIAMoreGamesBase>();
