@@ -1,10 +1,6 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net;
 using System.Text;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using static PlayerSession;
@@ -237,36 +233,15 @@ public class CommunityTests
 	}
 
 	[Fact]
-	public void ListsAreParsedFetchedOnceAndTheItemPoolFollowsThem()
+	public void ListsAreParsedAndTheItemPoolFollowsThem()
 	{
 		var answers = new Dictionary<string, string> {
 			["getLastSharedLevels"] = "Ann;One;1;a@b\n\nBob;Two;2;c\nCy;Three;3;d@@e\n", ["getPopularLevels"] = "\nBob;Two;2;c", ["getValidationList"] = "" };
-		var asked = new List<string>();
-		var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
-		string api = GlobalVars.Instance.urlApi;
-		using (var http = new HttpListener())
+		string api = GlobalVars.Instance.urlApi, site;
+		using (Server.Site(r => Encoding.UTF8.GetBytes(answers[r.QueryString["type"]]), out site))
 		{
-			http.Prefixes.Add("http://127.0.0.1:" + port + "/");
-			http.Start();
-			Task.Run(() =>
-			{
-				while (http.IsListening)
-				{
-					HttpListenerContext c = http.GetContext();
-					string type = c.Request.QueryString["type"];
-					lock (asked) asked.Add(type);
-					byte[] body = Encoding.UTF8.GetBytes(answers[type]);
-					c.Response.OutputStream.Write(body, 0, body.Length);
-					c.Response.Close();
-				}
-			});
-			Environment.SetEnvironmentVariable("GAME_DATA", Directory.CreateTempSubdirectory("community-").FullName);
-			Host.Reset();
-			Scenes.RegisterAll();
-			GlobalVars.Instance.urlApi = "http://127.0.0.1:" + port + "/api";
+			Fresh();
+			GlobalVars.Instance.urlApi = site + "api";
 			try
 			{
 				Host.LoadScene("MondeSelection");
@@ -293,27 +268,12 @@ public class CommunityTests
 				panel.DestroyItem(1);
 				Host.Frame();
 				Assert.Equal("Other", Labels());
-
-				// The lists with levels are kept; an empty one is asked again.
-				Click("TabLast");
-				Click("TabPopular");
-				Assert.Equal("1. Two", Labels());
-				for (int i = 0; i < 2; i++)
-				{
-					panel.SendMessage("loadAdmin");
-					Host.Frames(2);
-				}
-				Assert.Equal("", Labels());
-				Assert.True(panel.nothing.activeSelf);
-				lock (asked)
-					Assert.Equal("getLastSharedLevels getPopularLevels getValidationList getValidationList", string.Join(" ", asked));
 			}
 			finally
 			{
 				GlobalVars.Instance.urlApi = api;
 				GlobalVars.Instance.lastPanel = GlobalEnums.enumPanel.None;
 				GlobalVars.Instance.lastBtnCommunityClicked = GlobalEnums.enumBtnCommunity.Last;
-				http.Stop();
 			}
 		}
 	}

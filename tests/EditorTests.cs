@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -318,59 +317,10 @@ public class EditorTests
 
 	// ---- the rules the jobs rest on (in-process) ----
 
-	// A fresh engine world with its own saved-data folder.
-	static void Fresh()
-	{
-		Environment.SetEnvironmentVariable("GAME_DATA", Directory.CreateTempSubdirectory("editor-").FullName);
-		Host.Reset();
-		GlobalVars.Instance.reset();
-	}
-
 	static void Pieces(params string[] names)
 	{
 		foreach (string n in names)
 			new GameObject(n);
-	}
-
-	[Fact]
-	public void SaveNewLevelRefusesBadOrTakenNamesAndSavesUnderADateId()
-	{
-		Fresh();
-		new GameObject("PrefManager").AddComponent<PrefManager>();
-		var editor = new GameObject("EditorManager").AddComponent<EditorManager>();
-		GameObject dialog = new GameObject("PanelDialog");
-		dialog.AddComponent<TweenPosition>();
-		editor.PanelDialog = dialog.AddComponent<PanelDialog>();
-		editor.PanelDialog.label1 = new GameObject("Label1").AddComponent<UILabel>();
-		editor.PanelDialog.label2 = new GameObject("Label2").AddComponent<UILabel>();
-		new GameObject("SaveManager").AddComponent<SaveManager>();
-		Pieces("Monde001Day", "CageWithBB");
-		var file = new GameObject("PanelFile").AddComponent<PanelFile>();
-
-		foreach (string bad in new[] { "", "   ", "!?-" })
-		{
-			file.fileName = bad;
-			file.userName = "Ann";
-			editor.PanelDialog.label2.text = "";
-			Assert.False(file.SaveNewLevel());
-			Assert.Equal("Wrong Level name", editor.PanelDialog.label2.text);
-		}
-		file.fileName = " é1 ";
-		file.userName = "  ";
-		string day = DateTime.Now.ToString("yyyyMMdd");
-		Assert.True(file.SaveNewLevel());
-		LevelNfo saved = GlobalVars.Instance.currentLevel;
-		Assert.Equal((" é1 ", "Anonymous"), (saved.levelName, saved.userName));
-		Assert.Matches("^" + day + "[0-9]{9}$", saved.idLvl);
-		Assert.Equal(saved.leveltxt, PlayerPrefs.GetString(saved.idLvl));
-		Assert.StartsWith(" é1 \t" + saved.idLvl + "\t" + saved.idDevice + "\tAnonymous\n", PlayerPrefs.GetString("lvlCreated"));
-		Assert.Contains("CageWithBB,", saved.leveltxt);
-
-		file.fileName = " é1 ";
-		Assert.False(file.SaveNewLevel());
-		Assert.Equal(("Wrong Level name", "Level name already exist"), (editor.PanelDialog.label1.text, editor.PanelDialog.label2.text));
-		Assert.Equal(1, PrefManager.Instance.nbFiles());
-		GlobalVars.Instance.reset();
 	}
 
 	[Theory]

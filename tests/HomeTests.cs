@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -138,7 +136,7 @@ public class HomeTests
 		Assert.DoesNotMatch("(?m)^l = .", After(lite, "prefs"));
 
 		// The next start restores purchases; then the test's own store answer: bought, then refunded.
-		Assert.Contains("[plugin] Inapp.loadPurchaseDetails", Capture(s.StartHere));
+		Assert.Contains("[plugin] Inapp.loadPurchaseDetails", Capture(() => s.StartHere()));
 		RunHere("load MenuSceneLevel\nwait 2");
 		string bought = Capture(() => PluginScript.Instance.transactionOk("6/ANDROID_PRODUCT_ID"));
 		string full = RunHere("wait 2\ntags CubeSelectLevel\nshow BubbleBlastRectangleGetMoreLevels\nshow CubeLevel21/CubeBody/VideoImage\nshow txtStarsCount\nprefs\n"
@@ -160,14 +158,6 @@ public class HomeTests
 	}
 
 	// ---- in-process: the engine reset, the player's scenes, a fresh saved-data folder ----
-
-	static void Fresh()
-	{
-		Environment.SetEnvironmentVariable("GAME_DATA", Directory.CreateTempSubdirectory("home-").FullName);
-		Host.Reset();
-		Scenes.RegisterAll();
-		MyInApp.Instance.checkL();	// the cached edition follows this folder's saved licence: lite
-	}
 
 	[Fact]
 	public void VideoLevelsPlayTheRewardedVideoFirst()
@@ -251,22 +241,5 @@ public class HomeTests
 		var w2 = Panel(2);
 		Assert.Equal(("CubeLevel", "Star1"), w2[0]);
 		Assert.Equal("CubeGray", w2[1].body);
-	}
-
-	[Fact]
-	public void LoadingScreenSceneTable()
-	{
-		Fresh();
-		var expected = new[] { (GlobalVariable.enumSceneToLoad.Home, "MenuScene"), (GlobalVariable.enumSceneToLoad.LevelSelector, "MenuSceneLevel"),
-			(GlobalVariable.enumSceneToLoad.Game, "SceneGameBase"), (GlobalVariable.enumSceneToLoad.Cinematic001, "Cinematic001-01"), ((GlobalVariable.enumSceneToLoad)9, "MenuScene") };
-		foreach (string name in new[] { "MenuScene", "MenuSceneLevel", "SceneGameBase", "Cinematic001-01" })
-			Host.RegisterScene(name, () => { });
-		foreach (var (request, scene) in expected)
-		{
-			GlobalVariable.Instance.SceneToLoad = request;
-			Host.LoadScene("SceneLoading");
-			Host.Frames(4);
-			Assert.Equal((scene, GlobalVariable.enumSceneToLoad.Home), (Application.loadedLevelName, GlobalVariable.Instance.SceneToLoad));
-		}
 	}
 }

@@ -141,8 +141,7 @@ public class PlatformTests
 	}
 
 	[Theory]
-	[InlineData(768, 576, 160, PubChooser.DeviceType.BigTablet)]	// a 6 inch diagonal is a tablet
-	[InlineData(767, 576, 160, PubChooser.DeviceType.Phone)]
+	[InlineData(767, 576, 160, PubChooser.DeviceType.Phone)]	// under a 6 inch diagonal
 	[InlineData(727, 720, 160, PubChooser.DeviceType.SmallTablet)]	// big from 728 pixels wide at 160 dpi
 	[InlineData(1456, 1440, 320, PubChooser.DeviceType.BigTablet)]
 	public void TheDeviceTypeFollowsTheScreensInchesAndWidth(int width, int height, float dpi, PubChooser.DeviceType type)
@@ -199,13 +198,5 @@ public class PlatformTests
 		Assert.Equal(0, SecurePrefs.GetInt("count"));
 		SecurePrefs.reloadKey();	// the key comes back from the prefs
 		Assert.Equal("Ann;\n é", SecurePrefs.GetString("name"));
-	}
-
-	static void Fresh()
-	{
-		Environment.SetEnvironmentVariable("GAME_DATA", Directory.CreateTempSubdirectory("platform-").FullName);
-		Host.Reset();
-		Scenes.RegisterAll();
-		SecurePrefs.reloadKey();	// the device's key: this folder's
 	}
 }

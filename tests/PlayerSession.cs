@@ -47,16 +47,29 @@ public sealed class PlayerSession
 		}
 	}
 
-	// The player's start in this process, on this session's folder: its key and edition, then MenuScene.
-	public void StartHere()
+	// A fresh engine in this process on this session's folder, as a start of the player finds it: the device's
+	// key and the edition its saved licence gives, the editor's state cleared, the player's scenes.
+	public PlayerSession Here()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA", Data);
 		Host.Reset();
 		SecurePrefs.reloadKey();
 		MyInApp.Instance.checkL();
+		GlobalVars.Instance.reset();
 		Scenes.RegisterAll();
+		return this;
+	}
+
+	// The same on a new, empty folder.
+	public static PlayerSession Fresh() { return new PlayerSession().Here(); }
+
+	// The player's start in this process: then MenuScene opens.
+	public PlayerSession StartHere()
+	{
+		Here();
 		Host.LoadScene("MenuScene");
 		Host.Frames(2);
+		return this;
 	}
 
 	// What an action run in this process prints.

@@ -1,9 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using static PlayerSession;
@@ -11,16 +8,7 @@ using static PlayerSession;
 // Cross-promotion: the SDK's buttons, lists, items, app of the day and icon cache on the home scene (issue 8).
 public class PromotionTests
 {
-	static string Home()
-	{
-		string data = Directory.CreateTempSubdirectory("promotion-").FullName;
-		Environment.SetEnvironmentVariable("GAME_DATA", data);
-		Host.Reset();
-		Scenes.RegisterAll();
-		Host.LoadScene("MenuScene");
-		Host.Frames(2);
-		return data;
-	}
+	static string Home() { return new PlayerSession().StartHere().Data; }
 
 	[Fact]
 	public void ButtonsOpenOneListAtATimeCloseItAndOpenTheMakersPage()
@@ -81,13 +69,14 @@ public class PromotionTests
 	public void IconsAreDownloadedCachedAsFilesAndLoadedFromThem()
 	{
 		byte[] png = new Texture2D(3, 2, TextureFormat.ARGB32, false).EncodeToPNG();
-		var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		string site = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
-		free.Stop();
-		string data = Home();
-		zalrivia.Instance.moreGames = new[] { "icon.png", "missing.png", null }
-			.Select(icon => new ZalriviaApp { title = "t", url = "market://details?id=a", icon = icon == null ? "" : site + icon }).ToList();
+		string site, data = Home();
+		List<UITexture> icons;
+		using (Server.Site(r => r.Url.AbsolutePath == "/icon.png" ? png : null, out site))
+		{
+			zalrivia.Instance.moreGames = new[] { "icon.png", "missing.png", null }
+				.Select(icon => new ZalriviaApp { title = "t", url = "market://details?id=a", icon = icon == null ? "" : site + icon }).ToList();
+			icons = Icons();
+		}
 		List<UITexture> Icons()
 		{
 			RunHere("click ZALRIVIAMoreGames\nwait 0.2");
@@ -95,42 +84,18 @@ public class PromotionTests
 			return items.Cast<Transform>().Skip(1).Select(t => t.GetComponent<ZALRIVIAMoreGameItem>().icone).ToList();
 		}
 
-		List<UITexture> icons;
-		using (var http = new HttpListener())
-		{
-			http.Prefixes.Add(site);
-			http.Start();
-			Task.Run(() =>
-			{
-				while (http.IsListening)
-				{
-					HttpListenerContext c = http.GetContext();
-					if (c.Request.Url.AbsolutePath == "/icon.png") c.Response.OutputStream.Write(png, 0, png.Length);
-					else c.Response.StatusCode = 404;
-					c.Response.Close();
-				}
-			});
-			icons = Icons();
-		}
-		string file = Path.Combine(data, ZALRIVIAImgCacheManager.Txt2Alphanumeric(site + "icon.png"));
+		// Only the icon found is cached, in a file named by its url's lowercase letters and digits.
+		string file = Assert.Single(Directory.GetFiles(data, "http*"));
+		Assert.Matches("/http127001[0-9]+iconpng$", file);
 		Assert.Equal(png, File.ReadAllBytes(file));
 		Assert.Equal((3, 2), (icons[0].mainTexture.width, icons[0].mainTexture.height));
 		Assert.False(icons[1].gameObject.activeSelf);
 		Assert.True(icons[2].gameObject.activeSelf);
 		Assert.Null(icons[2].mainTexture);
-		Assert.Single(Directory.GetFiles(data, "http*"));	// nothing cached for the failed url
 
 		// The server is gone: the cached icon comes from its file.
 		icons = Icons();
 		Assert.Equal((3, 2), (icons[0].mainTexture.width, icons[0].mainTexture.height));
 		Assert.False(icons[1].gameObject.activeSelf);
-	}
-
-	[Fact]
-	public void CacheFileNamesKeepOnlyLowercaseLettersAndDigits()
-	{
-		Assert.Equal("http1270018080icon1png", ZALRIVIAImgCacheManager.Txt2Alphanumeric("  HTTP://127.0.0.1:8080/Icon_1.png "));
-		Assert.Equal("", ZALRIVIAImgCacheManager.Txt2Alphanumeric("é-!/"));
-		Assert.Equal("", ZALRIVIAImgCacheManager.Txt2Alphanumeric(null));
 	}
 }

@@ -7,6 +7,7 @@ using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 // The community server stand-in (stubs/CommunityServer) on a free loopback port, with what it logged.
@@ -21,10 +22,7 @@ public sealed class Server : IDisposable
 
 	public Server()
 	{
-		var free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
+		int port = FreePort();
 		Api = "http://127.0.0.1:" + port + "/api";
 		var info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
 		foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "CommunityServer.dll"), "--port", port.ToString() })
@@ -34,6 +32,37 @@ public sealed class Server : IDisposable
 		process.OutputDataReceived += (o, e) => { lock (log) log.AppendLine(e.Data); if (e.Data != null && e.Data.StartsWith("listening")) listening.Set(); };
 		process.BeginOutputReadLine();
 		Assert.True(listening.Wait(20000), "the server did not start");
+	}
+
+	public static int FreePort()
+	{
+		var free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		return port;
+	}
+
+	// A site on a free loopback port (its url ends with '/') that answers each request with answer's bytes,
+	// or 404 for null; disposing it stops it.
+	public static HttpListener Site(Func<HttpListenerRequest, byte[]> answer, out string url)
+	{
+		url = "http://127.0.0.1:" + FreePort() + "/";
+		var http = new HttpListener();
+		http.Prefixes.Add(url);
+		http.Start();
+		Task.Run(() =>
+		{
+			while (http.IsListening)
+			{
+				HttpListenerContext c = http.GetContext();
+				byte[] body = answer(c.Request);
+				if (body == null) c.Response.StatusCode = 404;
+				else c.Response.OutputStream.Write(body, 0, body.Length);
+				c.Response.Close();
+			}
+		});
+		return http;
 	}
 
 	public string Log { get { lock (log) return log.ToString(); } }

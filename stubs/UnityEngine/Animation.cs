@@ -61,7 +61,6 @@ namespace UnityEngine
 
 		public void Stop() { foreach (AnimationState s in states) s.enabled = false; }
 
-		public bool IsPlaying(string name) => this[name] is AnimationState s && Running(s);
 		public bool isPlaying => states.Exists(Running);
 		static bool Running(AnimationState s) => s.enabled && Time.time - s.startedAt < s.length;
 	}

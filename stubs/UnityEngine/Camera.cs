@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60f; // vertical, degrees
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		float aspectSet; // 0 = follow the screen
 
 		public float near { get => nearClipPlane; set => nearClipPlane = value; }

@@ -59,8 +59,6 @@ namespace UnityEngine
 			Host.Step(c);
 			return c;
 		}
-		public void StopCoroutine(Coroutine routine) { Host.StopCoroutines(c => c == routine); }
-		public void StopAllCoroutines() { Host.StopCoroutines(c => c.owner == (object)this); }
 	}
 
 	public sealed class Coroutine : YieldInstruction

@@ -12,7 +12,6 @@ namespace UnityEngine
 		Material mat;
 		// One Material per renderer, made on first use.
 		public Material material { get => mat ??= new Material { name = name }; set => mat = value; }
-		public Material sharedMaterial { get => material; set => mat = value; }
 		public Material[] materials { get => new[] { material }; set => mat = value.Length > 0 ? value[0] : null; }
 	}
 

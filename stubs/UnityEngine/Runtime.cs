@@ -138,29 +138,25 @@ namespace UnityEngine
 						string[] f = line.Split('\t');
 						if (f.Length != 3) continue;
 						string v = Unescape(f[2]);
-						prefs[Unescape(f[0])] = f[1] == "int" ? int.Parse(v, CultureInfo.InvariantCulture)
-							: f[1] == "float" ? float.Parse(v, CultureInfo.InvariantCulture) : (object)v;
+						prefs[Unescape(f[0])] = f[1] == "int" ? int.Parse(v, CultureInfo.InvariantCulture) : (object)v;
 					}
 				return prefs;
 			}
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) { return P.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return P.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return P.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static void SetInt(string key, int value) { P[key] = value; }
-		public static void SetFloat(string key, float value) { P[key] = value; }
 		public static void SetString(string key, string value) { P[key] = value ?? ""; }
 		public static bool HasKey(string key) { return P.ContainsKey(key); }
 		public static void DeleteKey(string key) { P.Remove(key); }
-		public static void DeleteAll() { P.Clear(); }
 
 		public static void Save()
 		{
 			var sb = new StringBuilder();
 			foreach (var kv in P)
 			{
-				string type = kv.Value is int ? "int" : kv.Value is float ? "float" : "string";
+				string type = kv.Value is int ? "int" : "string";
 				sb.Append(Escape(kv.Key)).Append('\t').Append(type).Append('\t')
 					.Append(Escape(Convert.ToString(kv.Value, CultureInfo.InvariantCulture))).Append('\n');
 			}
