@@ -22,12 +22,11 @@ public class MainGameCamera : MonoBehaviour {
 	}
 
     /// <summary>
-    /// OnFingerDown is not removed here, only in OnDestroy; a disabled component still receives
-    /// presses.
+    /// Every handler OnEnable adds is removed, so a disabled component receives no presses.
     /// </summary>
     void OnDisable()
     {
-        
+        FingerGestures.OnFingerDown -= FingerGestures_OnFingerDown;
         FingerGestures.OnFingerTap -= FingerGestures_OnFingerTap;
         FingerGestures.OnFingerDragBegin -= FingerGestures_OnFingerDragBegin;
         FingerGestures.OnFingerDragMove -= FingerGestures_OnFingerDragMove;
@@ -96,15 +95,15 @@ public class MainGameCamera : MonoBehaviour {
                         {
                             isRotating = false;
                             
+                            isUp = false;
+                            colliderReplace();
+                            // As in the upward branches, ReplaceCamera runs before the collider
+                            // copies the pitch, so it takes the snapped angle, not the overshoot.
+                            ReplaceCamera();
                             // Only the pitch is copied from the camera; the collider keeps its own
                             // yaw and roll so it faces the new vertical view.
                             TheCollider.transform.rotation = Quaternion.Euler(gameObject.transform.localEulerAngles.x, TheCollider.transform.localEulerAngles.y, TheCollider.transform.localEulerAngles.z);
                             BottomCollider.transform.rotation = TheCollider.transform.rotation;
-                            isUp = false;
-                            colliderReplace();
-                            // In the downward branches ReplaceCamera runs last, after the collider
-                            // has already copied the animated pitch.
-                            ReplaceCamera();
                         }
                     }
                     else if (position == GlobalEnums.enumCameraPosition.gauche)
@@ -115,11 +114,11 @@ public class MainGameCamera : MonoBehaviour {
                         {
                             isRotating = false;
                             
-                            TheCollider.transform.rotation = Quaternion.Euler(gameObject.transform.localEulerAngles.x, TheCollider.transform.localEulerAngles.y, TheCollider.transform.localEulerAngles.z);
-                            BottomCollider.transform.rotation = TheCollider.transform.rotation;
                             isUp = false;
                             colliderReplace();
                             ReplaceCamera();
+                            TheCollider.transform.rotation = Quaternion.Euler(gameObject.transform.localEulerAngles.x, TheCollider.transform.localEulerAngles.y, TheCollider.transform.localEulerAngles.z);
+                            BottomCollider.transform.rotation = TheCollider.transform.rotation;
                         }
                     }
                     else if (position == GlobalEnums.enumCameraPosition.droite)
@@ -130,11 +129,11 @@ public class MainGameCamera : MonoBehaviour {
                         {
                             isRotating = false;
                             
-                            TheCollider.transform.rotation = Quaternion.Euler(gameObject.transform.localEulerAngles.x, TheCollider.transform.localEulerAngles.y, TheCollider.transform.localEulerAngles.z);
-                            BottomCollider.transform.rotation = TheCollider.transform.rotation;
                             isUp = false;
                             colliderReplace();
                             ReplaceCamera();
+                            TheCollider.transform.rotation = Quaternion.Euler(gameObject.transform.localEulerAngles.x, TheCollider.transform.localEulerAngles.y, TheCollider.transform.localEulerAngles.z);
+                            BottomCollider.transform.rotation = TheCollider.transform.rotation;
                         }
                     }
                     else
@@ -145,11 +144,11 @@ public class MainGameCamera : MonoBehaviour {
                         {
                             isRotating = false;
                             
-                            TheCollider.transform.rotation = Quaternion.Euler(gameObject.transform.localEulerAngles.x, TheCollider.transform.localEulerAngles.y, TheCollider.transform.localEulerAngles.z);
-                            BottomCollider.transform.rotation = TheCollider.transform.rotation;
                             isUp = false;
                             colliderReplace();
                             ReplaceCamera();
+                            TheCollider.transform.rotation = Quaternion.Euler(gameObject.transform.localEulerAngles.x, TheCollider.transform.localEulerAngles.y, TheCollider.transform.localEulerAngles.z);
+                            BottomCollider.transform.rotation = TheCollider.transform.rotation;
                         }
                     }
                 }

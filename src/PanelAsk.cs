@@ -33,9 +33,8 @@ public class PanelAsk : MonoBehaviour {
         {
             return;
         }
-        // Stays true until a tween callback runs, so show(true) while already shown, or
-        // show(false) while hidden, sets isMoving with no tween and later calls are ignored.
-        isMoving = true;
+        // Set only when a slide starts, so asking for the state the prompt already has does nothing.
+        isMoving = isShow != active;
         if (!isShow && active)
         {
             tp.from = transform.localPosition;

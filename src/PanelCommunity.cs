@@ -128,6 +128,7 @@ public class PanelCommunity : MonoBehaviour {
 		nothing.SetActive(false);
 		checkInternet.SetActive(false);
 		loading.SetActive(false);
+		grid.gameObject.SetActive(true);
 		
 		_favorites = (PrefManager.Instance.getFavorites());
 		if(_favorites == null || _favorites.Count == 0)
@@ -177,21 +178,20 @@ public class PanelCommunity : MonoBehaviour {
 		loading.SetActive(false);
 		bool internetError = false;
 		
-		// The list is replaced before the request, so a fetch still running leaves the cache empty
-		// for any other reader.
+		// Each fetch fills its own list and caches it only when done, so a fetch still running
+		// leaves the cache empty for any other reader, and two fetches never fill the same list.
 		if(_populars == null || _populars.Count == 0)
 		{
 			grid.gameObject.SetActive(false);
 			loading.SetActive(true);
-			_populars = new List<LevelNfo>();
+			List<LevelNfo> fetched = new List<LevelNfo>();
 			WWW www = new WWW(GlobalVars.Instance.urlApi+"?type="+GlobalEnums.enumApiType.getPopularLevels.ToString());
 			yield return www;
 			
 			// On a network error the grid stays hidden until the tab check below shows it again.
-			// The "check internet" message replaces the "nothing" message.
+			// The "check internet" message, shown there, replaces the "nothing" message.
 			if(!www.isDone || string.IsNullOrEmpty(www.error)==false)
 			{
-				checkInternet.SetActive(true);
 				internetError = true;
 			}
 			else
@@ -211,14 +211,15 @@ public class PanelCommunity : MonoBehaviour {
 					newLevel.levelName = infoData[1];
 					newLevel.idLvl = infoData[2];
 					newLevel.leveltxt = infoData[3].ToString().Replace("@","\n");
-					_populars.Add(newLevel);
+					fetched.Add(newLevel);
 				}
 			}
+			_populars = fetched;
 			loading.SetActive(false);
 		}
 		
 		// The user may switch tabs while the request is pending. The results are then cached but
-		// only drawn if this tab is still the chosen one.
+		// only drawn, like the internet error, if this tab is still the chosen one.
 		if( btnChoosen == GlobalEnums.enumBtnCommunity.Popular)
 		{			
 			grid.gameObject.SetActive(true);
@@ -229,6 +230,7 @@ public class PanelCommunity : MonoBehaviour {
 				{
 					nothing.SetActive(true);
 				}
+				checkInternet.SetActive(internetError);
 			}
 			else
 			{				
@@ -271,13 +273,12 @@ public class PanelCommunity : MonoBehaviour {
 		{
 			loading.SetActive(true);
 			grid.gameObject.SetActive(false);
-			_lasts = new List<LevelNfo>();
+			List<LevelNfo> fetched = new List<LevelNfo>();
 			WWW www = new WWW(GlobalVars.Instance.urlApi+"?type="+GlobalEnums.enumApiType.getLastSharedLevels.ToString());
 			yield return www;
 			
 			if(!www.isDone || string.IsNullOrEmpty(www.error)==false)
 			{
-				checkInternet.SetActive(true);
 				internetError =true;
 			}
 			else
@@ -293,9 +294,10 @@ public class PanelCommunity : MonoBehaviour {
 					newLevel.levelName = infoData[1];
 					newLevel.idLvl = infoData[2];
 					newLevel.leveltxt = infoData[3].ToString().Replace("@","\n");
-					_lasts.Add(newLevel);
+					fetched.Add(newLevel);
 				}
 			}
+			_lasts = fetched;
 			loading.SetActive(false);
 		}
 		
@@ -309,6 +311,7 @@ public class PanelCommunity : MonoBehaviour {
 				{
 					nothing.SetActive(true);
 				}
+				checkInternet.SetActive(internetError);
 			}
 			else 
 			{
@@ -354,13 +357,12 @@ public class PanelCommunity : MonoBehaviour {
 		{
 			loading.SetActive(true);
 			grid.gameObject.SetActive(false);
-			_admin = new List<LevelNfo>();
+			List<LevelNfo> fetched = new List<LevelNfo>();
 			WWW www = new WWW(GlobalVars.Instance.urlApi+"?type="+GlobalEnums.enumApiType.getValidationList.ToString());
 			yield return www;
 			
 			if(!www.isDone || string.IsNullOrEmpty(www.error)==false)
 			{
-				checkInternet.SetActive(true);
 				internetError =true;
 			}
 			else
@@ -376,9 +378,10 @@ public class PanelCommunity : MonoBehaviour {
 					newLevel.levelName = infoData[1];
 					newLevel.idLvl = infoData[2];
 					newLevel.leveltxt = infoData[3].ToString().Replace("@","\n");
-					_admin.Add(newLevel);
+					fetched.Add(newLevel);
 				}
 			}
+			_admin = fetched;
 			loading.SetActive(false);
 		}
 		
@@ -392,6 +395,7 @@ public class PanelCommunity : MonoBehaviour {
 				{
 					nothing.SetActive(true);
 				}
+				checkInternet.SetActive(internetError);
 			}
 			else 
 			{

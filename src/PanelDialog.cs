@@ -38,8 +38,8 @@ public class PanelDialog : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Calls made during a slide are ignored. A call that does not change the state still sets
-	/// isMoving, and it stays set until a tween callback clears it.
+	/// Calls made during a slide are ignored. A call that does not change the state starts no slide
+	/// and leaves isMoving clear.
 	/// </summary>
 	public void show(bool active,bool share)
 	{
@@ -48,7 +48,7 @@ public class PanelDialog : MonoBehaviour {
 		
 		if(isMoving)
 			return;
-		isMoving = true;
+		isMoving = isShow != active;
 		
 		if( !isShow && active )
 		{

@@ -47,11 +47,11 @@ public class PanelFile : MonoBehaviour {
 	
 	public void show(bool active)
 	{
-		// The same lock as in PanelDialog: a show call that does not change the state leaves
-		// isMoving set.
+		// The same lock as in PanelDialog: a show call that does not change the state starts no
+		// slide and leaves isMoving clear.
 		if(isMoving)
 			return;
-		isMoving = true;
+		isMoving = isShow != active;
 		if( !isShow && active )
 		{
 			tp.from = transform.localPosition;

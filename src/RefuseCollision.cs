@@ -47,13 +47,13 @@ public class RefuseCollision : MonoBehaviour
         {
             if (transform.parent)
             {
-                // On the island, the object is raised by 0.2 each time a contact is reported,
+                // On the island, the object is raised by 0.2 more each time a contact is reported,
                 // until it no longer touches the island.
-                transform.parent.localPosition = previousPosition + new Vector3(0f, 0.2f, 0f);
+                transform.parent.localPosition = previousPosition += new Vector3(0f, 0.2f, 0f);
             }
             else
             {
-                transform.localPosition = previousPosition + new Vector3(0f, 0.2f, 0f);
+                transform.localPosition = previousPosition += new Vector3(0f, 0.2f, 0f);
             }
         }
         else

@@ -29,12 +29,12 @@ public class SaveManager : MonoBehaviour {
     public ItemBubble objectAbleToMove = new ItemBubble();
 
     /// <summary>
-    /// A second copy destroys its own GameObject, but s_Instance is still set to the new component
-    /// afterwards, so Instance points to the latest one awake.
+    /// A second copy destroys its own GameObject and leaves Instance on the first one.
     /// </summary>
     void Awake() {
         if (s_Instance != null) {
             Destroy(this.gameObject);
+            return;
         }
         s_Instance = this;
     }
@@ -514,20 +514,20 @@ public class SaveManager : MonoBehaviour {
         Scene2GameList();
         StringBuilder sb = new StringBuilder();
         foreach (GameItems tmpitem in _GameItems) {
-            // Floats are turned into text with the current culture, so in a culture using a comma
-            // decimal separator a value like 1,5 adds an extra field and breaks the column count.
+            // Floats are written with the invariant culture, so '.' is always the decimal separator
+            // and a comma only ever separates fields, whatever the device's language.
             sb.Append(tmpitem.Name + ",")
             .Append(tmpitem.ID + ",")
-            .Append(tmpitem.posx + ",")
-            .Append(tmpitem.posy + ",")
-            .Append(tmpitem.posz + ",")
-            .Append(tmpitem.rotw + ",")
-            .Append(tmpitem.rotx + ",")
-            .Append(tmpitem.roty + ",")
-            .Append(tmpitem.rotz + ",")
-            .Append(tmpitem.scalex + ",")
-            .Append(tmpitem.scaley + ",")
-            .Append(tmpitem.scalez + "\n");
+            .Append(tmpitem.posx.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",")
+            .Append(tmpitem.posy.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",")
+            .Append(tmpitem.posz.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",")
+            .Append(tmpitem.rotw.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",")
+            .Append(tmpitem.rotx.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",")
+            .Append(tmpitem.roty.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",")
+            .Append(tmpitem.rotz.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",")
+            .Append(tmpitem.scalex.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",")
+            .Append(tmpitem.scaley.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",")
+            .Append(tmpitem.scalez.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\n");
         }
         return sb.ToString();
     }
@@ -551,17 +551,17 @@ public class SaveManager : MonoBehaviour {
             string[] splitter = str.Split(",".ToCharArray());
             tmpItems.Name = splitter[0];
             tmpItems.ID = splitter[1];
-            tmpItems.posx = float.Parse(splitter[2]);
-            tmpItems.posy = float.Parse(splitter[3]);
-            tmpItems.posz = float.Parse(splitter[4]);
+            tmpItems.posx = float.Parse(splitter[2], System.Globalization.CultureInfo.InvariantCulture);
+            tmpItems.posy = float.Parse(splitter[3], System.Globalization.CultureInfo.InvariantCulture);
+            tmpItems.posz = float.Parse(splitter[4], System.Globalization.CultureInfo.InvariantCulture);
             // Field 5 is w, matching the order levelToText writes.
-            tmpItems.rotw = float.Parse(splitter[5]);
-            tmpItems.rotx = float.Parse(splitter[6]);
-            tmpItems.roty = float.Parse(splitter[7]);
-            tmpItems.rotz = float.Parse(splitter[8]);
-            tmpItems.scalex = float.Parse(splitter[9]);
-            tmpItems.scaley = float.Parse(splitter[10]);
-            tmpItems.scalez = float.Parse(splitter[11]);
+            tmpItems.rotw = float.Parse(splitter[5], System.Globalization.CultureInfo.InvariantCulture);
+            tmpItems.rotx = float.Parse(splitter[6], System.Globalization.CultureInfo.InvariantCulture);
+            tmpItems.roty = float.Parse(splitter[7], System.Globalization.CultureInfo.InvariantCulture);
+            tmpItems.rotz = float.Parse(splitter[8], System.Globalization.CultureInfo.InvariantCulture);
+            tmpItems.scalex = float.Parse(splitter[9], System.Globalization.CultureInfo.InvariantCulture);
+            tmpItems.scaley = float.Parse(splitter[10], System.Globalization.CultureInfo.InvariantCulture);
+            tmpItems.scalez = float.Parse(splitter[11], System.Globalization.CultureInfo.InvariantCulture);
             _GameItems.Add(tmpItems);
         }
         if (buildItem) {

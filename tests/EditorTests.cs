@@ -195,13 +195,14 @@ public class EditorTests
 		using (var server = new Server())
 		{
 			var s = new PlayerSession();
-			string output = s.Run("load editeur\nclick BtnSaveFile\nwait 0.6\nshow BtnSave\ntype InputFile !?\nclick PanelFile/BtnYes\nwait 0.6\nshow PanelDialog/Label2\n"
+			string output = s.Run("load editeur\nclick BtnSaveFile\nwait 0.6\nclick BtnSaveFile\nwait 0.6\nshow BtnSave\ntype InputFile !?\nclick PanelFile/BtnYes\nwait 0.6\nshow PanelDialog/Label2\n"
 				+ "click PanelDialog\nwait 0.6\ntype InputFile Island\ntype InputName\nclick PanelFile/BtnYes\nwait 0.6\nshow PanelDialog/Label2\nshow PanelFile\nprefs\n"
 				+ "click PanelDialog\nwait 1.2\nshow PanelAsk/Label\nclick PanelAsk/BtnRight\nwait 0.6\n"
 				+ "drag " + At(0f, 2f, -10f) + " 700 300\nclick BtnSaveFile\nwait 0.6\nshow InputFile\nclick BtnSave\nwait 0.6\nshow PanelDialog/Label2\nprefs\n"
-				+ "click PanelDialog\nwait 1.2\nclick PanelAsk/BtnRight\nwait 0.6\nclick BtnSaveFile\nwait 0.6\nclick BtnSaveAs\n"
+				+ "click PanelDialog\nwait 1.2\nclick BtnSaveFile\nwait 0.6\nclick BtnSaveAs\n"
 				+ "type InputFile Island\ntype InputName Bob\nclick PanelFile/BtnYes\nwait 0.6\nshow PanelDialog/Label1\nshow PanelDialog/Label2\n"
-				+ "click PanelDialog\nwait 0.6\ntype InputFile Copy\nclick PanelFile/BtnYes\nwait 0.6\nshow PanelDialog/Label2\nprefs\n", "--api", server.Api);
+				+ "click PanelDialog\nwait 0.6\ntype InputFile Copy\nclick PanelFile/BtnYes\nwait 0.6\nshow PanelDialog/Label2\nprefs\n"
+				+ "click PanelDialog\nwait 1.2\nclick PanelAsk/BtnRight\nwait 0.6\nshow PanelAsk\n", "--api", server.Api);
 			Assert.Contains("active=False", After(output, "show BtnSave"));
 			Assert.Contains("text=\"Wrong Level name\"", After(output, "show PanelDialog/Label2", 0));
 			Assert.Contains("text=\"Level Saved !\"", After(output, "show PanelDialog/Label2", 1));
@@ -226,14 +227,23 @@ public class EditorTests
 			Assert.Contains("text=\"Level name already exist\"", After(output, "show PanelDialog/Label2", 3));
 			Assert.Contains("text=\"Level Saved !\"", After(output, "show PanelDialog/Label2", 4));
 			Assert.Matches("lvlCreated = Island\t" + id + "\t[0-9]+\tAnonymous\nCopy\t[0-9]{17}\t[0-9]+\tBob\n", After(output, "prefs", 2));
+			// The share question, left open meanwhile, is asked again and then answered.
+			Assert.Contains("pos=(0.0, 4200.0, -100.0)", After(output, "show PanelAsk"));
 			Assert.Equal(3, Count(server.Log, "POST /api?type=submitLevel -> 200"));
 		}
 
 		// The lite edition keeps three saved levels.
 		string full = Saved(("A", "1", GoodLevel), ("B", "2", GoodLevel), ("C", "3", GoodLevel))
-			.Run("load editeur\nclick BtnSaveFile\nwait 0.6\nshow PanelDialog/Label2\nshow PanelFile\n", "--api", Server.NoServer);
+			.Run("load editeur\nclick BtnSaveFile\nwait 0.6\nshow PanelDialog/Label2\nshow PanelFile\n"
+				+ "click BtnSaveFile\nwait 0.6\nclick PanelDialog\nwait 0.6\nshow PanelDialog\n", "--api", Server.NoServer);
 		Assert.Contains("text=\"This feature is available only with full version\"", After(full, "show PanelDialog/Label2"));
 		Assert.Contains("pos=(0.0, 4200.0, -100.0)", After(full, "show PanelFile"));
+		Assert.Contains("pos=(0.0, 4200.0, -200.0)", After(full, "show PanelDialog"));
+
+		// A device that writes decimals with a comma reopens the level as it saved it.
+		string french = new PlayerSession { Language = "fr_FR.UTF-8" }.Run("load editeur\ndrag " + At(0f, 2f, -10f) + " 700 300\nclick BtnSaveFile\nwait 0.6\n"
+			+ "type InputFile Island\nclick PanelFile/BtnYes\nwait 0.6\nload MondeSelection\nclick BtnLoadLevel\nwait 1.2\nclick Item(Clone)\nframes 2\nshow CageWithBB\n", "--api", Server.NoServer);
+		Assert.Contains("pos=(4,6, 4,6, -10,5)", After(french, "show CageWithBB"));
 	}
 
 	// From the menu, a saved level opened in the editor, saved again, then the share question answered.
