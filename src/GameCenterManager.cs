@@ -69,7 +69,7 @@ public class GameCenterManager
 				case "ACHIEVEMENT_ID_PalmTreeShoot10000":
 					BubbleFireOnPalmTreeCounter = data[i].currentSteps;
 					break;
-				case "ACHIEVEMENT_ID_SavedBubbleBlast1000":
+				case "ACHIEVEMENT_ID_SavedBubbleBlast300":
 					BubbleBlastSaved = data[i].currentSteps;
 					break;
 				case "ACHIEVEMENT_ID_EnemiesDied300":

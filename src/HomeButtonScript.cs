@@ -134,7 +134,7 @@ public class HomeButtonScript : MonoBehaviour {
 						break;
 					case ButtonType.MoreGames:
 							GameCenterManager.Instance.checkAchievement(GlobalEnums.enumAchievement.ClickedButton,2);
-							PluginScript.Instance.showMoreGames();
+							if(PluginScript.Instance!=null) PluginScript.Instance.showMoreGames();
 							StartCoroutine(ButtonMoreGames());
 							
 							if(PluginScript.Instance!=null) {

@@ -217,7 +217,7 @@ public class PluginScript : MonoBehaviour
 	#region SetDebug
 	public void setDebug(bool value)
 	{
-		AndroidPlugin.Core.DEBUG = true;
+		AndroidPlugin.Core.DEBUG = value;
 	}
 	#endregion
 	

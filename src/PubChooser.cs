@@ -52,6 +52,7 @@ public static class PubChooser {
 	
 	public static bool isTablet() {
 		try {
+			if (Screen.dpi == 0) return false; // density unknown
 			float screenWidth = Screen.width / Screen.dpi;
 			float screenHeight = Screen.height / Screen.dpi;
 			double screenDiagnoal = Mathf.Sqrt((screenWidth * screenWidth) + (screenHeight * screenHeight));

@@ -38,8 +38,8 @@ public class SelectionButton : MonoBehaviour {
 
 		switch(button){ 
 			case GlobalEnums.enumButtonDirection.droite:
-				// Stops past the last island, which sits at separate*(nbIsland-1) on x.
-				if(Camera.main.transform.position.x >parent.separate*(parent.nbIsland-1))
+				// Stops at the last island, which sits at separate*(nbIsland-1) on x, or beyond it.
+				if(Camera.main.transform.position.x >=parent.separate*(parent.nbIsland-1))
 					return;
 				Camera.main.GetComponent<CameraSelection>().goToRight();
 				parent.indexWorld++ ;

@@ -13,12 +13,13 @@ public class UIRootNoAdsAvailable : MonoBehaviour
     }
 
     /// <summary>
-    /// Registered as UIRootQuit while enabled and cleared only on destroy. Disabling leaves the
-    /// reference in place.
+    /// Registered as UIRootQuit while enabled and cleared only on destroy, unless a newer notice
+    /// has registered since. Disabling leaves the reference in place.
     /// </summary>
     public void OnDestroy()
     {
-        HomeCameraScript.Instance.UIRootQuit = null;
+        if (HomeCameraScript.Instance.UIRootQuit == GetComponent<UIRoot>())
+            HomeCameraScript.Instance.UIRootQuit = null;
     }
 
     public void OnEnable()

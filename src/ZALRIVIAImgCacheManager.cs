@@ -75,6 +75,7 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour
 						if(fileName == string.Empty){ return; }
  						FileStream fs = File.OpenRead (Application.persistentDataPath + "/"+ fileName);
 						byte[] bytes = ReadFully (fs);
+						fs.Close ();
 
 						texture.LoadImage (bytes);
 						s.mainTexture = texture;
@@ -146,7 +147,7 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour
 
 				} else{
 						// A failed download hides the texture's object.
-						s.gameObject.SetActive(false); 
+						if(s != null) s.gameObject.SetActive(false); 
 				}
 		}
 

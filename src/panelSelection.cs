@@ -59,7 +59,7 @@ public class panelSelection : MonoBehaviour
 				else if(dif.x <-50)	
 				{
 					//drag to left
-					if(Camera.main.transform.position.x > (nbIsland-1) * separate)
+					if(Camera.main.transform.position.x >= (nbIsland-1) * separate)
 					{
 						return;
 					}
@@ -80,7 +80,7 @@ public class panelSelection : MonoBehaviour
 			droite.color = new Color(1,1,1,1f);
 			gauche.color = new Color(1,1,1,0.5f);
 		}
-		else if(Camera.main.transform.position.x > (nbIsland-1) * separate)
+		else if(Camera.main.transform.position.x >= (nbIsland-1) * separate)
 		{	
 			gauche.color = new Color(1,1,1,1f);
 			droite.color = new Color(1,1,1,0.5f);

@@ -130,11 +130,13 @@ public class PlatformTests
 		Assert.Contains("unlock ACHIEVEMENT_ID_LevelRetry3", retries);
 		Assert.DoesNotContain("LevelRetry10", retries);
 
-		manager.InitAchievements(new List<Loaded> { new Loaded { id = "ACHIEVEMENT_ID_BubbleSent10000", type = Loaded.Type.Incremental, currentSteps = 5 } });
+		manager.InitAchievements(new List<Loaded> { new Loaded { id = "ACHIEVEMENT_ID_BubbleSent10000", type = Loaded.Type.Incremental, currentSteps = 5 },
+			new Loaded { id = "ACHIEVEMENT_ID_SavedBubbleBlast300", type = Loaded.Type.Incremental, currentSteps = 6 } });
 		AndroidPlugin.GameServices.signIn();
 		try
 		{
 			Assert.Contains("increment ACHIEVEMENT_ID_BubbleSent100 3", Capture(() => manager.checkAchievement(GlobalEnums.enumAchievement.BubblesSent, 8)));
+			Assert.Contains("increment ACHIEVEMENT_ID_SavedBubbleBlast100 2", Capture(() => manager.checkAchievement(GlobalEnums.enumAchievement.SavedBubbleBlast, 8)));
 		}
 		finally { AndroidPlugin.GameServices.signOut(); }
 		Assert.DoesNotContain("increment", Capture(() => manager.checkAchievement(GlobalEnums.enumAchievement.BubblesSent, 10)));

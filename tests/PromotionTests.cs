@@ -97,5 +97,6 @@ public class PromotionTests
 		icons = Icons();
 		Assert.Equal((3, 2), (icons[0].mainTexture.width, icons[0].mainTexture.height));
 		Assert.False(icons[1].gameObject.activeSelf);
+		using (File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }	// read and let go
 	}
 }
