@@ -444,8 +444,9 @@ public class BaseMonde : MonoBehaviour
     /// <summary>
     /// Each line holds a name followed by ten numbers: position x,y,z, rotation x,y,z,w and scale
     /// x,y,z, e.g. "Barrel,1.5,0,0,0,0,0,1,1,1,1". Numbers are parsed with the invariant culture,
-    /// so '.' is always the decimal separator. A line with fewer than eleven fields, such as an
-    /// empty line after a final newline, throws and leaves the list partly filled.
+    /// so '.' is always the decimal separator. Blank lines, such as the one after a final newline,
+    /// are skipped; any other line with fewer than eleven fields throws and leaves the list partly
+    /// filled.
     /// </summary>
     private void LoadXML(String levelFileName)
     {
@@ -462,6 +463,8 @@ public class BaseMonde : MonoBehaviour
         int i = 0;
         for (int j = 0; j < lineArray.Length; j++)
         {
+            if (string.IsNullOrEmpty(lineArray[j].Trim()))
+                continue;
             string[] lineArray2 = lineArray[j].Split(","[0]);
             var gamei = new SaveStructure.GameItems();
             // IDs come from the row index, e.g. "Barrel_2" for the third line.

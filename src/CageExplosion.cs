@@ -43,7 +43,7 @@ public class CageExplosion : MonoBehaviour {
 	    if (exploseNow && !explosed)
         {
             Instantiate(Sparkles, transform.position, transform.rotation);
-            GameObject viveBubble =(GameObject) Instantiate(BubbleBlast, transform.FindChild("BubbleBlastInCage").position, new Quaternion(0, 0, 0, 0));
+            GameObject viveBubble =(GameObject) Instantiate(BubbleBlast, transform.FindChild("BubbleBlastInCage").position, Quaternion.identity);
             viveBubble.tag = "BubbleBlastInCage";
             // In a cinematic the caged bubble is only hidden, otherwise it is destroyed.
             if (isCinematicExplosion == true)

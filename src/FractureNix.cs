@@ -45,19 +45,19 @@ public class FractureNix : MonoBehaviour
                 switch ((int) UnityEngine.Random.Range(0f, 4f))
                 {
                     case 0:
-                        rotationAngle = Quaternion.Euler(transform.rotation.x, transform.rotation.y + 90, transform.rotation.z);
+                        rotationAngle = Quaternion.Euler(0, 90, 0);
                         break;
                     case 1:
-                        rotationAngle = Quaternion.Euler(transform.rotation.x + 180, transform.rotation.y, transform.rotation.z);
+                        rotationAngle = Quaternion.Euler(180, 0, 0);
                         break;
                     case 2:
-                        rotationAngle = Quaternion.Euler(transform.rotation.x, transform.rotation.y - 90, transform.rotation.z);
+                        rotationAngle = Quaternion.Euler(0, -90, 0);
                         break;
                     case 3:
-                        rotationAngle = Quaternion.Euler(transform.rotation.x + 180, transform.rotation.y - 90, transform.rotation.z);
+                        rotationAngle = Quaternion.Euler(180, -90, 0);
                         break;
                     default:
-                        rotationAngle = Quaternion.Euler(transform.rotation.x, transform.rotation.y, transform.rotation.z);
+                        rotationAngle = Quaternion.Euler(0, 0, 0);
                         break;
                 }
                 GameObject _prefabToAdd = (GameObject)Instantiate(instantiateOnBreak, transform.position, transform.rotation * rotationAngle);

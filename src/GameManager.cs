@@ -125,7 +125,7 @@ public class GameManager : MonoBehaviour {
 		}
 		
 		if(uiRootGUI != null) {
-			DestroyImmediate(uiRootGUI);
+			DestroyImmediate(uiRootGUI.gameObject);
 		}
 		BubbleBlastSentCounter = 0;
 		refreshGUI();
@@ -996,10 +996,13 @@ public class GameManager : MonoBehaviour {
 			go.transform.Translate(Vector3.forward * -10);
 			
 			// The next level is unlocked and the stars are stored before a single save call, so
-			// both are written together.
-			PrefsManager.Instance.unlockLevel(GlobalVariable.Instance.LevelToLoad + 1, false);
-			PrefsManager.Instance.setLevelStars(GlobalVariable.Instance.LevelToLoad, bubbleBlastLeft, false);
-			PrefsManager.save();
+			// both are written together. A test play (building mode or the editor's test) is no
+			// level of the worlds, so it leaves the progress as it was.
+			if(!isBuildingMode && !testEditor) {
+				PrefsManager.Instance.unlockLevel(GlobalVariable.Instance.LevelToLoad + 1, false);
+				PrefsManager.Instance.setLevelStars(GlobalVariable.Instance.LevelToLoad, bubbleBlastLeft, false);
+				PrefsManager.save();
+			}
 		}
 		
 		Destroy(uiRootGUI.gameObject);

@@ -12,10 +12,9 @@ public class GamePauseButtonManager : MonoBehaviour
 
     private bool CantFallDown = false;
 
-	void Start ()
+	void FixedUpdate ()
     {
-        // ToAddForce is only set in OnCollisionEnter, after Start has run, so this push can only
-        // happen if Start runs later.
+        // ToAddForce is set in OnCollisionEnter, so the push is applied in the next physics step.
         if (ToAddForce)
         {
             ToAddForce = false;

@@ -23,11 +23,11 @@ public class PrefManager : MonoBehaviour {
 
     void Awake()
     {
-        // A second copy destroys its GameObject, but the assignment below still runs, so the
-        // newest instance becomes Instance.
+        // A second copy destroys its GameObject and leaves Instance on the first one.
         if (instance != null)
         {
             Destroy(gameObject);
+            return;
         }
 
         instance = this;

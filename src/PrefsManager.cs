@@ -38,6 +38,7 @@ public class PrefsManager {
 	
 	public void setLevelPref(LevelInfo lv, bool flush) {
 		PlayerPrefs.SetString("l"+lv.LevelNum, lv.getStringValue());
+		if (flush) PlayerPrefs.Save();
 		cntload++;
 	}
 	
@@ -102,6 +103,7 @@ public class PrefsManager {
 	
 	public void setWorldPref(WorldInfo wl, bool flush) {
 		PlayerPrefs.SetString("w"+wl.WorldNum, wl.getStringValue());
+		if (flush) PlayerPrefs.Save();
 		cntsave++;
 	}
 	

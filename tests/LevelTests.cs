@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -46,6 +47,16 @@ public class LevelTests
 		Assert.Contains("rot=(0.0, 0.0, 61.0)", After(output, "show BubbleBlastSquare/CubeBody/BBEyeLeft/BBSourcil"));
 		Assert.Contains("[audio] swingSound", After(output, "tap 100 700"));
 		Assert.Contains("sentBubbleBLast = 2", After(output, "prefs"));
+	}
+
+	// A level file ending with a newline loads all its pieces all the same.
+	[Fact]
+	public void ALevelFileEndingWithANewlineLoadsItsPieces()
+	{
+		string file = Path.Combine(AppContext.BaseDirectory, "Resources", "Levels", "Level001.txt"), text = File.ReadAllText(file);
+		File.WriteAllText(file, text + "\n");
+		try { Assert.Contains("BBEnemyBody: 2", new PlayerSession().Run("load SceneGameBase\ntags BBEnemyBody\n")); }
+		finally { File.WriteAllText(file, text); }
 	}
 
 	[Fact]

@@ -617,10 +617,9 @@ namespace WelnoVan
 							messageParameterData = callSpecs.objectData;
 						}
 						PauseMessageParameter protocolParameter = new PauseMessageParameter(this,messageParameterData);
-						// RequireReceiver makes Unity log an error when no component on the object
-						// handles the call; the pause and resume lists below use
-						// DontRequireReceiver.
-						interpreter.SendMessage(callSpecs.messageCall,protocolParameter,SendMessageOptions.RequireReceiver);
+						// Like the pause and resume lists below, an object without a handler is
+						// passed over silently.
+						interpreter.SendMessage(callSpecs.messageCall,protocolParameter,SendMessageOptions.DontRequireReceiver);
 					}
 				}
 
