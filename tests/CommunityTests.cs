@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static PlayerSession;
 
-// The community: shared levels, moderation, the four lists and favourites, against the server stand-in (issue 7).
+// The community: shared levels, moderation, the four lists and favourites, against the server stand-in.
 public class CommunityTests
 {
 	// ---- the jobs, driven from the player ----

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static PlayerSession;
 
-// The level editor: its menu (MondeSelection), the editor (editeur) and the test of a level (issue 6).
+// The level editor: its menu (MondeSelection), the editor (editeur) and the test of a level.
 public class EditorTests
 {
 	// ---- the jobs, driven from the player ----
@@ -254,7 +254,7 @@ public class EditorTests
 			+ "show PanelAsk\nshow PanelDialog\nshow PanelDialog/Label1\nshow PanelDialog/Label2\n" + then, "--api", api);
 	}
 
-	// The dialog of a refused share, once closed, gives the editor its input back (issue 13).
+	// The dialog of a refused share, once closed, gives the editor its input back.
 	[Fact]
 	public void AfterARefusedShareBackLeavesTheEditor()
 	{
