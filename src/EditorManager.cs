@@ -120,7 +120,7 @@ public class EditorManager : MonoBehaviour
     {
         // The whole selection is always activated here whatever active is; only the child named
         // "delete" depends on withDel.
-        MoveSelection.gameObject.SetActive(true);
+        MoveSelection.SetActive(true);
 
         for (int i = 0; i < MoveSelection.transform.GetChildCount(); ++i)
         {
@@ -176,7 +176,7 @@ public class EditorManager : MonoBehaviour
     #region UIPanel
     public void showPanelDirectionalTouch(bool active)
     {
-        (PanelDirectionalTouch.GetComponent<PanelDirectionalTouch>() as PanelDirectionalTouch).showDirectionBtn(active);
+        PanelDirectionalTouch.GetComponent<PanelDirectionalTouch>().showDirectionBtn(active);
     }
 
     public void showPanelTools(bool active)
@@ -191,7 +191,7 @@ public class EditorManager : MonoBehaviour
     public void showPanelItemSelected(bool active)
     {
         PanelItemSelected.gameObject.SetActive(active);
-        (PanelItemSelected.GetComponent<PanelItemSelected>() as PanelItemSelected).delete.gameObject.SetActive(false);
+        PanelItemSelected.GetComponent<PanelItemSelected>().delete.gameObject.SetActive(false);
     }
     #endregion
 

@@ -29,7 +29,7 @@ public class GenerateItem : MonoBehaviour {
 		// With no saved files the grid stays empty.
 		if(l == null){ return; }
 		for(int i =0;  i < l.Count; i++){
-			GameObject go =(GameObject) Instantiate(Item);
+			GameObject go = Instantiate(Item);
 			go.transform.parent = transform;  
 			go.transform.localPosition = new Vector3(0,0,-5);
 			go.transform.localScale = Vector3.one;

@@ -432,7 +432,7 @@ public class PanelCommunity : MonoBehaviour {
 			{
 				// Each item's own UIPanel is destroyed so the item is drawn and clipped by the
 				// grid's panel.
-				GameObject go = Instantiate(PrefabItemCommunity)as GameObject; 
+				GameObject go = Instantiate(PrefabItemCommunity); 
 				go.transform.parent = grid.transform;
 				go.transform.localScale = Vector3.one;
 				go.transform.localPosition = Vector3.zero;
@@ -458,7 +458,7 @@ public class PanelCommunity : MonoBehaviour {
 		{
 			for(int i = itemsList.Count; i < length ; i++)
 			{
-				GameObject go = Instantiate(PrefabItemCommunity)as GameObject; 
+				GameObject go = Instantiate(PrefabItemCommunity); 
 				go.transform.parent = grid.transform;
 				go.transform.localScale = Vector3.one;
 				go.transform.localPosition = Vector3.zero;

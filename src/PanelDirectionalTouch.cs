@@ -34,12 +34,12 @@ public class PanelDirectionalTouch : MonoBehaviour {
 		switch(btn)
 		{
 		case GlobalEnums.enumButtonDirection.haut :
-			haut.GetComponent<UITexture>().color = new Color(1,1,1,0.5f);
-			bas.GetComponent<UITexture>().color = new Color(1,1,1,1);
+			haut.color = new Color(1,1,1,0.5f);
+			bas.color = new Color(1,1,1,1);
 			break;
 		case GlobalEnums.enumButtonDirection.bas :
-			bas.GetComponent<UITexture>().color = new Color(1,1,1,0.5f);
-			haut.GetComponent<UITexture>().color = new Color(1,1,1,1);
+			bas.color = new Color(1,1,1,0.5f);
+			haut.color = new Color(1,1,1,1);
 			break;
 		}
 	}

@@ -24,8 +24,8 @@ public class caseBuild : MonoBehaviour {
             EditorManager.Instance.objectToAdd = null;
         }
 
-        GameObject tmp = Instantiate(prefab) as GameObject;
-        tmp.transform.parent = EditorManager.Instance.PanelItemSelected.transform.GetChild(0).transform;
+        GameObject tmp = Instantiate(prefab);
+        tmp.transform.parent = EditorManager.Instance.PanelItemSelected.transform.GetChild(0);
         // Cuts the last 7 characters, which is the "(Clone)" suffix Instantiate adds, so the name
         // matches the saveable names.
         tmp.name = tmp.name.Remove(tmp.name.Length - 7);

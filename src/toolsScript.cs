@@ -103,9 +103,9 @@ public class toolsScript : MonoBehaviour {
 			// CageWithBB is never offered as a buildable block.
 			if(name[i] == "CageWithBB"){ continue; }
 
-			GameObject pb = (GameObject)Instantiate(casePrefab);
+			GameObject pb = Instantiate(casePrefab);
 			pb.GetComponent<caseBuild>().prefab = l[i];
-			GameObject go =(GameObject) Instantiate(l[i]);
+			GameObject go = Instantiate(l[i]);
 			go.transform.parent = pb.transform;
 
 			pb.transform.parent = grid.transform;
