@@ -210,7 +210,7 @@ public class PanelCommunity : MonoBehaviour {
 					newLevel.userName = infoData[0];
 					newLevel.levelName = infoData[1];
 					newLevel.idLvl = infoData[2];
-					newLevel.leveltxt = infoData[3].ToString().Replace("@","\n");
+					newLevel.leveltxt = infoData[3].Replace("@","\n");
 					fetched.Add(newLevel);
 				}
 			}
@@ -244,7 +244,7 @@ public class PanelCommunity : MonoBehaviour {
 				{
 					// Online lists are numbered from 1 to show rank, so the first entry reads "1.
 					// name".
-					itemsList[i].labelLvlName.text = ((i+1)).ToString()+". "+_populars[i].levelName;
+					itemsList[i].labelLvlName.text = (i+1).ToString()+". "+_populars[i].levelName;
 					itemsList[i].labelUserName.text = TextManager.GetText("by %1s").Replace("%1s",_populars[i].userName);
 					itemsList[i].btn = GlobalEnums.enumBtnCommunity.Popular;
 					itemsList[i].index = i;
@@ -293,7 +293,7 @@ public class PanelCommunity : MonoBehaviour {
 					newLevel.userName = infoData[0];
 					newLevel.levelName = infoData[1];
 					newLevel.idLvl = infoData[2];
-					newLevel.leveltxt = infoData[3].ToString().Replace("@","\n");
+					newLevel.leveltxt = infoData[3].Replace("@","\n");
 					fetched.Add(newLevel);
 				}
 			}
@@ -323,7 +323,7 @@ public class PanelCommunity : MonoBehaviour {
 				
 				for(int i =0;i<_lasts.Count;i++)
 				{
-					itemsList[i].labelLvlName.text = ((i+1)).ToString()+". "+_lasts[i].levelName;
+					itemsList[i].labelLvlName.text = (i+1).ToString()+". "+_lasts[i].levelName;
 					itemsList[i].labelUserName.text = TextManager.GetText("by %1s").Replace("%1s",_lasts[i].userName);
 					itemsList[i].btn = GlobalEnums.enumBtnCommunity.Last;
 					itemsList[i].index = i;
@@ -377,7 +377,7 @@ public class PanelCommunity : MonoBehaviour {
 					newLevel.userName = infoData[0];
 					newLevel.levelName = infoData[1];
 					newLevel.idLvl = infoData[2];
-					newLevel.leveltxt = infoData[3].ToString().Replace("@","\n");
+					newLevel.leveltxt = infoData[3].Replace("@","\n");
 					fetched.Add(newLevel);
 				}
 			}

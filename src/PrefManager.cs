@@ -56,7 +56,7 @@ public class PrefManager : MonoBehaviour {
             ret = dt.Year.ToString() + dt.Month.ToString() + dt.Day.ToString() + dt.Hour.ToString() + dt.Minute.ToString() + dt.Second.ToString() + dt.Millisecond.ToString();
 
             // Appends the random number 1 to 999 as three digits.
-            ret += Common.int2String000(UnityEngine.Random.Range(1, 1000)).ToString();
+            ret += Common.int2String000(UnityEngine.Random.Range(1, 1000));
 
             PlayerPrefs.SetString("gi", ret);
             PlayerPrefs.Save();
@@ -95,7 +95,7 @@ public class PrefManager : MonoBehaviour {
         String[] s;
         for (int i = 0; i < tmp2.Length; i++)
         {
-            s = tmp2[i].ToString().Split("\t".ToCharArray());
+            s = tmp2[i].Split("\t".ToCharArray());
             // The split leaves an empty last entry after the trailing "\n". Skipping it keeps s[1]
             // from being read out of range.
             if (!String.IsNullOrEmpty(s[0]))
@@ -131,7 +131,7 @@ public class PrefManager : MonoBehaviour {
             if (!String.IsNullOrEmpty(tmp2[i]))
             {
                 o = new LevelNfo();
-                s = tmp2[i].ToString().Split("\t".ToCharArray());
+                s = tmp2[i].Split("\t".ToCharArray());
                 o.levelName = s[0];
                 o.idLvl = s[1];
                 o.idDevice = s[2];
@@ -191,7 +191,7 @@ public class PrefManager : MonoBehaviour {
         StringBuilder builder = new StringBuilder();
         for (int i = 0; i < tmp.Length; i++)
         {
-            s = tmp[i].ToString().Split("\t".ToCharArray());
+            s = tmp[i].Split("\t".ToCharArray());
             if (!String.IsNullOrEmpty(s[0]))
             {
                 if (s[0] != favoriteName)
@@ -248,7 +248,7 @@ public class PrefManager : MonoBehaviour {
         String[] s;
         for (int i = 0; i < tmp2.Length; i++)
         {
-            s = tmp2[i].ToString().Split("\t".ToCharArray());
+            s = tmp2[i].Split("\t".ToCharArray());
             if (!String.IsNullOrEmpty(s[0]))
             {
                 ret++;
@@ -270,7 +270,7 @@ public class PrefManager : MonoBehaviour {
         String[] s;
         for (int i = 0; i < tmp2.Length; i++)
         {
-            s = tmp2[i].ToString().Split("\t".ToCharArray());
+            s = tmp2[i].Split("\t".ToCharArray());
             if (!String.IsNullOrEmpty(s[0]))
             {
                 if (s[0] == fileName)
@@ -333,7 +333,7 @@ public class PrefManager : MonoBehaviour {
             if (!String.IsNullOrEmpty(tmp2[i]))
             {
                 o = new LevelNfo();
-                s = tmp2[i].ToString().Split("\t".ToCharArray());
+                s = tmp2[i].Split("\t".ToCharArray());
                 o.levelName = s[0];
                 o.idLvl = s[1];
                 o.idDevice = s[2];
@@ -364,7 +364,7 @@ public class PrefManager : MonoBehaviour {
         StringBuilder builder = new StringBuilder();
         for (int i = 0; i < tmp.Length; i++)
         {
-            s = tmp[i].ToString().Split("\t".ToCharArray());
+            s = tmp[i].Split("\t".ToCharArray());
             if (!String.IsNullOrEmpty(s[0]))
             {
                 if (s[0] == fileName)
