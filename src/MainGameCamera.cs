@@ -309,14 +309,14 @@ public class MainGameCamera : MonoBehaviour {
                 //rotation
                 if (EditorManager.Instance.movement == GlobalEnums.enumMovement.Rotation)
                 {
-                    var OhB = EditorManager.Instance.ObjetSelected;
+                    var selected = EditorManager.Instance.ObjetSelected;
                     if (!isUp)
                     {
                         // The dominant drag axis picks which Euler axis turns; each 5 pixels of
                         // drag turns 1 degree.
                         if (Mathf.Abs(delta.x) >= Mathf.Abs(delta.y))
                         {
-                            EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(OhB.transform.localEulerAngles.x, OhB.transform.localEulerAngles.y - delta.x / 5, OhB.transform.localEulerAngles.z);
+                            EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(selected.transform.localEulerAngles.x, selected.transform.localEulerAngles.y - delta.x / 5, selected.transform.localEulerAngles.z);
                         }
                         else
                         {
@@ -325,23 +325,23 @@ public class MainGameCamera : MonoBehaviour {
                             // right, and front and back, use opposite signs.
                             if (position == GlobalEnums.enumCameraPosition.droite)
                             {
-                                EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(OhB.transform.localEulerAngles.x, OhB.transform.localEulerAngles.y, OhB.transform.localEulerAngles.z + delta.y / 5);
+                                EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(selected.transform.localEulerAngles.x, selected.transform.localEulerAngles.y, selected.transform.localEulerAngles.z + delta.y / 5);
                             }
                             else
                             {
                                 if (position == GlobalEnums.enumCameraPosition.gauche)
                                 {
-                                    EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(OhB.transform.localEulerAngles.x, OhB.transform.localEulerAngles.y, OhB.transform.localEulerAngles.z - delta.y / 5);
+                                    EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(selected.transform.localEulerAngles.x, selected.transform.localEulerAngles.y, selected.transform.localEulerAngles.z - delta.y / 5);
                                 }
                                 else
                                 {
                                     if (position == GlobalEnums.enumCameraPosition.derriere)
                                     {
-                                        EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(OhB.transform.localEulerAngles.x - delta.y / 5, OhB.transform.localEulerAngles.y, OhB.transform.localEulerAngles.z);
+                                        EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(selected.transform.localEulerAngles.x - delta.y / 5, selected.transform.localEulerAngles.y, selected.transform.localEulerAngles.z);
                                     }
                                     else
                                     {
-                                        EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(OhB.transform.localEulerAngles.x + delta.y / 5, OhB.transform.localEulerAngles.y, OhB.transform.localEulerAngles.z);
+                                        EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(selected.transform.localEulerAngles.x + delta.y / 5, selected.transform.localEulerAngles.y, selected.transform.localEulerAngles.z);
                                     }
                                 }
                             }
@@ -353,24 +353,24 @@ public class MainGameCamera : MonoBehaviour {
                         {
                             if (position == GlobalEnums.enumCameraPosition.droite)
                             {
-                                EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(OhB.transform.localEulerAngles.x + delta.x / 5, OhB.transform.localEulerAngles.y, OhB.transform.localEulerAngles.z);
+                                EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(selected.transform.localEulerAngles.x + delta.x / 5, selected.transform.localEulerAngles.y, selected.transform.localEulerAngles.z);
                             }
                             else
                             {
                                 if (position == GlobalEnums.enumCameraPosition.gauche)
                                 {
-                                    EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(OhB.transform.localEulerAngles.x - delta.x / 5, OhB.transform.localEulerAngles.y, OhB.transform.localEulerAngles.z);
+                                    EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(selected.transform.localEulerAngles.x - delta.x / 5, selected.transform.localEulerAngles.y, selected.transform.localEulerAngles.z);
                                 }
                                 else
                                 {
                                     if (position == GlobalEnums.enumCameraPosition.derriere)
                                     {
-                                        EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(OhB.transform.localEulerAngles.x, OhB.transform.localEulerAngles.y, OhB.transform.localEulerAngles.z + delta.x / 5);
+                                        EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(selected.transform.localEulerAngles.x, selected.transform.localEulerAngles.y, selected.transform.localEulerAngles.z + delta.x / 5);
 
                                     }
                                     else
                                     {
-                                        EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(OhB.transform.localEulerAngles.x, OhB.transform.localEulerAngles.y, OhB.transform.localEulerAngles.z - delta.x / 5);
+                                        EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(selected.transform.localEulerAngles.x, selected.transform.localEulerAngles.y, selected.transform.localEulerAngles.z - delta.x / 5);
                                     }
                                 }
                             }
@@ -379,24 +379,24 @@ public class MainGameCamera : MonoBehaviour {
                         {
                             if (position == GlobalEnums.enumCameraPosition.droite)
                             {
-                                EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(OhB.transform.localEulerAngles.x, OhB.transform.localEulerAngles.y, OhB.transform.localEulerAngles.z + delta.y / 5);
+                                EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(selected.transform.localEulerAngles.x, selected.transform.localEulerAngles.y, selected.transform.localEulerAngles.z + delta.y / 5);
                             }
                             else
                             {
                                 if (position == GlobalEnums.enumCameraPosition.gauche)
                                 {
-                                    EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(OhB.transform.localEulerAngles.x, OhB.transform.localEulerAngles.y, OhB.transform.localEulerAngles.z - delta.y / 5);
+                                    EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(selected.transform.localEulerAngles.x, selected.transform.localEulerAngles.y, selected.transform.localEulerAngles.z - delta.y / 5);
                                 }
                                 else
                                 {
                                     if (position == GlobalEnums.enumCameraPosition.derriere)
                                     {
-                                        EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(OhB.transform.localEulerAngles.x - delta.y / 5, OhB.transform.localEulerAngles.y, OhB.transform.localEulerAngles.z);
+                                        EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(selected.transform.localEulerAngles.x - delta.y / 5, selected.transform.localEulerAngles.y, selected.transform.localEulerAngles.z);
 
                                     }
                                     else
                                     {
-                                        EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(OhB.transform.localEulerAngles.x + delta.y / 5, OhB.transform.localEulerAngles.y, OhB.transform.localEulerAngles.z);
+                                        EditorManager.Instance.ObjetSelected.transform.rotation = Quaternion.Euler(selected.transform.localEulerAngles.x + delta.y / 5, selected.transform.localEulerAngles.y, selected.transform.localEulerAngles.z);
                                     }
                                 }
                             }
@@ -635,7 +635,7 @@ public class MainGameCamera : MonoBehaviour {
     /// </summary>
     public void MoveSelectionReplace()
     {
-        GameObject ohb = EditorManager.Instance.ObjetSelected;
+        GameObject selected = EditorManager.Instance.ObjetSelected;
         // The handles copy the camera's orientation so they face the viewer.
         EditorManager.Instance.MoveSelection.transform.rotation = Quaternion.Euler(gameObject.transform.localEulerAngles);
         if (isUp)
@@ -643,16 +643,16 @@ public class MainGameCamera : MonoBehaviour {
             switch (position)
             {
                 case GlobalEnums.enumCameraPosition.face:
-                    EditorManager.Instance.MoveSelection.transform.position = ohb.transform.position + new Vector3(0, 3, 2);
+                    EditorManager.Instance.MoveSelection.transform.position = selected.transform.position + new Vector3(0, 3, 2);
                     break;
                 case GlobalEnums.enumCameraPosition.droite:
-                    EditorManager.Instance.MoveSelection.transform.position = ohb.transform.position + new Vector3(-2, 3, 0);
+                    EditorManager.Instance.MoveSelection.transform.position = selected.transform.position + new Vector3(-2, 3, 0);
                     break;
                 case GlobalEnums.enumCameraPosition.gauche:
-                    EditorManager.Instance.MoveSelection.transform.position = ohb.transform.position + new Vector3(2, 3, 0);
+                    EditorManager.Instance.MoveSelection.transform.position = selected.transform.position + new Vector3(2, 3, 0);
                     break;
                 case GlobalEnums.enumCameraPosition.derriere:
-                    EditorManager.Instance.MoveSelection.transform.position = ohb.transform.position + new Vector3(0, 3, -2);
+                    EditorManager.Instance.MoveSelection.transform.position = selected.transform.position + new Vector3(0, 3, -2);
                     break;
             }
         }
@@ -661,16 +661,16 @@ public class MainGameCamera : MonoBehaviour {
             switch (position)
             {
                 case GlobalEnums.enumCameraPosition.face:
-                    EditorManager.Instance.MoveSelection.transform.position = ohb.transform.position + new Vector3(0, 3, -3);
+                    EditorManager.Instance.MoveSelection.transform.position = selected.transform.position + new Vector3(0, 3, -3);
                     break;
                 case GlobalEnums.enumCameraPosition.droite:
-                    EditorManager.Instance.MoveSelection.transform.position = ohb.transform.position + new Vector3(3, 3, 0);
+                    EditorManager.Instance.MoveSelection.transform.position = selected.transform.position + new Vector3(3, 3, 0);
                     break;
                 case GlobalEnums.enumCameraPosition.gauche:
-                    EditorManager.Instance.MoveSelection.transform.position = ohb.transform.position + new Vector3(-3, 3, 0);
+                    EditorManager.Instance.MoveSelection.transform.position = selected.transform.position + new Vector3(-3, 3, 0);
                     break;
                 case GlobalEnums.enumCameraPosition.derriere:
-                    EditorManager.Instance.MoveSelection.transform.position = ohb.transform.position + new Vector3(0, 3, 3);
+                    EditorManager.Instance.MoveSelection.transform.position = selected.transform.position + new Vector3(0, 3, 3);
                     break;
             }
         }
