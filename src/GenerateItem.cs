@@ -24,18 +24,18 @@ public class GenerateItem : MonoBehaviour {
 
 	void generate(){
 
-		var l = PrefManager.Instance.getFiles();
+		var files = PrefManager.Instance.getFiles();
 
 		// With no saved files the grid stays empty.
-		if(l == null){ return; }
-		for(int i =0;  i < l.Count; i++){
+		if(files == null){ return; }
+		for(int i =0;  i < files.Count; i++){
 			GameObject go = Instantiate(Item);
 			go.transform.parent = transform;  
 			go.transform.localPosition = new Vector3(0,0,-5);
 			go.transform.localScale = Vector3.one;
 
-			go.GetComponent<ItemScript>().label1.text = l[i].levelName;
-			go.GetComponent<ItemScript>().lvl = l[i];
+			go.GetComponent<ItemScript>().label1.text = files[i].levelName;
+			go.GetComponent<ItemScript>().lvl = files[i];
 
 			// Removing each item's own panel lets the parent panel draw and clip it.
 			Destroy(go.GetComponent<UIPanel>());

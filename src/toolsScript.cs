@@ -94,18 +94,18 @@ public class toolsScript : MonoBehaviour {
 
 	public void generate(){
 
-		List<GameObject> l = SaveManager.Instance.objectAbleToMove.prefab;
-		List<string> name = SaveManager.Instance.objectAbleToMove.name;
+		List<GameObject> prefabs = SaveManager.Instance.objectAbleToMove.prefab;
+		List<string> names = SaveManager.Instance.objectAbleToMove.name;
 
-		// name and prefab are parallel lists, so index i must match in both.
-		for(int i=0; i<name.Count; i++){
+		// names and prefabs are parallel lists, so index i must match in both.
+		for(int i=0; i<names.Count; i++){
 
 			// CageWithBB is never offered as a buildable block.
-			if(name[i] == "CageWithBB"){ continue; }
+			if(names[i] == "CageWithBB"){ continue; }
 
 			GameObject pb = Instantiate(casePrefab);
-			pb.GetComponent<caseBuild>().prefab = l[i];
-			GameObject go = Instantiate(l[i]);
+			pb.GetComponent<caseBuild>().prefab = prefabs[i];
+			GameObject go = Instantiate(prefabs[i]);
 			go.transform.parent = pb.transform;
 
 			pb.transform.parent = grid.transform;
@@ -115,7 +115,7 @@ public class toolsScript : MonoBehaviour {
 			go.transform.localPosition = Vector3.zero;
 			// The preview copy is scaled up tenfold and pushed one unit toward the camera so it
 			// draws over the case.
-			go.transform.localScale = l[i].transform.localScale * 10f; 
+			go.transform.localScale = prefabs[i].transform.localScale * 10f; 
 			go.transform.localPosition += new Vector3(0,0,-1); 
 
 		}
