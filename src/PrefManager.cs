@@ -91,11 +91,11 @@ public class PrefManager : MonoBehaviour {
         {
             return false;
         }
-        String[] tmp2 = msg.Split("\n".ToCharArray());
+        String[] lines = msg.Split("\n".ToCharArray());
         String[] s;
-        for (int i = 0; i < tmp2.Length; i++)
+        for (int i = 0; i < lines.Length; i++)
         {
-            s = tmp2[i].Split("\t".ToCharArray());
+            s = lines[i].Split("\t".ToCharArray());
             // The split leaves an empty last entry after the trailing "\n". Skipping it keeps s[1]
             // from being read out of range.
             if (!String.IsNullOrEmpty(s[0]))
@@ -123,22 +123,22 @@ public class PrefManager : MonoBehaviour {
             return null;
         }
         List<LevelNfo> ret = new List<LevelNfo>();
-        String[] tmp2 = msg.Split("\n".ToCharArray());
+        String[] lines = msg.Split("\n".ToCharArray());
         String[] s;
-        LevelNfo o;
-        for (int i = 0; i < tmp2.Length; i++)
+        LevelNfo lvl;
+        for (int i = 0; i < lines.Length; i++)
         {
-            if (!String.IsNullOrEmpty(tmp2[i]))
+            if (!String.IsNullOrEmpty(lines[i]))
             {
-                o = new LevelNfo();
-                s = tmp2[i].Split("\t".ToCharArray());
-                o.levelName = s[0];
-                o.idLvl = s[1];
-                o.idDevice = s[2];
-                o.userName = s[3];
-                o.leveltxt = PlayerPrefs.GetString(o.idLvl);
+                lvl = new LevelNfo();
+                s = lines[i].Split("\t".ToCharArray());
+                lvl.levelName = s[0];
+                lvl.idLvl = s[1];
+                lvl.idDevice = s[2];
+                lvl.userName = s[3];
+                lvl.leveltxt = PlayerPrefs.GetString(lvl.idLvl);
 
-                ret.Add(o);
+                ret.Add(lvl);
             }
         }
 
@@ -244,11 +244,11 @@ public class PrefManager : MonoBehaviour {
 
         int ret = 0;
 
-        String[] tmp2 = msg.Split("\n".ToCharArray());
+        String[] lines = msg.Split("\n".ToCharArray());
         String[] s;
-        for (int i = 0; i < tmp2.Length; i++)
+        for (int i = 0; i < lines.Length; i++)
         {
-            s = tmp2[i].Split("\t".ToCharArray());
+            s = lines[i].Split("\t".ToCharArray());
             if (!String.IsNullOrEmpty(s[0]))
             {
                 ret++;
@@ -266,11 +266,11 @@ public class PrefManager : MonoBehaviour {
             return false;
         }
 
-        String[] tmp2 = msg.Split("\n".ToCharArray());
+        String[] lines = msg.Split("\n".ToCharArray());
         String[] s;
-        for (int i = 0; i < tmp2.Length; i++)
+        for (int i = 0; i < lines.Length; i++)
         {
-            s = tmp2[i].Split("\t".ToCharArray());
+            s = lines[i].Split("\t".ToCharArray());
             if (!String.IsNullOrEmpty(s[0]))
             {
                 if (s[0] == fileName)
@@ -324,23 +324,23 @@ public class PrefManager : MonoBehaviour {
             return null;
         }
         List<LevelNfo> ret = new List<LevelNfo>();
-        String[] tmp2 = msg.Split("\n".ToCharArray());
+        String[] lines = msg.Split("\n".ToCharArray());
         String[] s;
-        LevelNfo o;
+        LevelNfo lvl;
 
-        for (int i = 0; i < tmp2.Length; i++)
+        for (int i = 0; i < lines.Length; i++)
         {
-            if (!String.IsNullOrEmpty(tmp2[i]))
+            if (!String.IsNullOrEmpty(lines[i]))
             {
-                o = new LevelNfo();
-                s = tmp2[i].Split("\t".ToCharArray());
-                o.levelName = s[0];
-                o.idLvl = s[1];
-                o.idDevice = s[2];
-                o.userName = s[3];
-                o.leveltxt = PlayerPrefs.GetString(o.idLvl);
+                lvl = new LevelNfo();
+                s = lines[i].Split("\t".ToCharArray());
+                lvl.levelName = s[0];
+                lvl.idLvl = s[1];
+                lvl.idDevice = s[2];
+                lvl.userName = s[3];
+                lvl.leveltxt = PlayerPrefs.GetString(lvl.idLvl);
 
-                ret.Add(o);
+                ret.Add(lvl);
             }
         }
 
