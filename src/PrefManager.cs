@@ -161,9 +161,8 @@ public class PrefManager : MonoBehaviour {
             builder.Append(lvl.levelName).Append("\t").Append(lvl.idLvl).Append("\t").Append(lvl.idDevice).Append("\t").Append(lvl.userName).Append("\n");
 
             // set level if not exist
-            String ret2 = PlayerPrefs.GetString(lvl.idLvl, string.Empty);
             // Level text that is already stored, for example by saveNewFile, is left unchanged.
-            if (ret2 == string.Empty)
+            if (PlayerPrefs.GetString(lvl.idLvl, string.Empty) == string.Empty)
             {
                 PlayerPrefs.SetString(lvl.idLvl, lvl.leveltxt);
             }
