@@ -4,7 +4,7 @@ using UnityEngine.Advertisements;
 using Xunit;
 using static PlayerSession;
 
-// Home, loading screen, intro cinematic, level selection, full version and rewarded video (issue 5).
+// Home, loading screen, intro cinematic, level selection, full version and rewarded video.
 public class HomeTests
 {
 	// An unlocked level with its stars, in the game's own save format ("world;level;stars;unlocked").
@@ -105,7 +105,7 @@ public class HomeTests
 		Assert.Contains("scene Cinematic001-01", s.Run("load MenuSceneLevel\nwait 2\ncollide CubeLevel1/CubeBody BBBody\nframes 5\nscene\n"));
 	}
 
-	// A level cube takes no hit while the world panel slides in, and starts its level once it has landed (issue 14).
+	// A level cube takes no hit while the world panel slides in, and starts its level once it has landed.
 	[Fact]
 	public void ALevelCubeTakesNoHitUntilThePanelLands()
 	{

@@ -6,7 +6,7 @@ using Xunit;
 using static PlayerSession;
 using Loaded = AndroidPlugin.GameServices.Achievements.Achievement;
 
-// Platform services (issue 8): texts, cloud merge, sign-in and achievements, ads and tracking, purchases in secure prefs.
+// Platform services: texts, cloud merge, sign-in and achievements, ads and tracking, purchases in secure prefs.
 public class PlatformTests
 {
 	const string WinLevelOne = "load SceneGameBase\nclick ButtonSkipIntro\nwait 0.5\nkey Escape\nkey Escape\nwait 0.6\n"

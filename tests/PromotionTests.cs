@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static PlayerSession;
 
-// Cross-promotion: the SDK's buttons, lists, items, app of the day and icon cache on the home scene (issue 8).
+// Cross-promotion: the SDK's buttons, lists, items, app of the day and icon cache on the home scene.
 public class PromotionTests
 {
 	static string Home() { return new PlayerSession().StartHere().Data; }
