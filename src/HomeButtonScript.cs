@@ -87,11 +87,11 @@ public class HomeButtonScript : MonoBehaviour {
 				}
 				
 				// The sibling arrow may already be destroyed or absent at the first or last world.
-				if(transform.parent.transform.FindChild("WorldNext")!=null) {
-					transform.parent.transform.FindChild("WorldNext").SendMessage("FallDown",SendMessageOptions.DontRequireReceiver);
+				if(transform.parent.FindChild("WorldNext")!=null) {
+					transform.parent.FindChild("WorldNext").SendMessage("FallDown",SendMessageOptions.DontRequireReceiver);
 				}
-				if(transform.parent.transform.FindChild("WorldPrevious")!=null) {
-					transform.parent.transform.FindChild("WorldPrevious").SendMessage("FallDown",SendMessageOptions.DontRequireReceiver);
+				if(transform.parent.FindChild("WorldPrevious")!=null) {
+					transform.parent.FindChild("WorldPrevious").SendMessage("FallDown",SendMessageOptions.DontRequireReceiver);
 				}
 				
 				if(transform.name=="WorldNext") {
@@ -105,7 +105,7 @@ public class HomeButtonScript : MonoBehaviour {
 					
 					// Both the character and the button become triggers so they pass through each
 					// other instead of bouncing.
-					collision.gameObject.transform.GetComponent<Collider>().isTrigger=true;
+					collision.gameObject.GetComponent<Collider>().isTrigger=true;
 
 					GetComponent<Rigidbody>().useGravity=true;
 					GetComponent<Collider>().isTrigger=true;

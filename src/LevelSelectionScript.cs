@@ -71,11 +71,11 @@ public class LevelSelectionScript : MonoBehaviour
         txtStarsCount.text = "" + StarsCount + "/" + GlobalVariable.Instance.StarsCountMaxPerWorld();
 
         //SetBarreOut
-        if (transform.gameObject.transform.FindChild("WorldPrevious"))
-            transform.gameObject.transform.FindChild("WorldPrevious").GetComponent<Rigidbody>().Sleep();
+        if (transform.FindChild("WorldPrevious"))
+            transform.FindChild("WorldPrevious").GetComponent<Rigidbody>().Sleep();
 
-        if (transform.gameObject.transform.FindChild("WorldNext"))
-            transform.gameObject.transform.FindChild("WorldNext").GetComponent<Rigidbody>().Sleep();
+        if (transform.FindChild("WorldNext"))
+            transform.FindChild("WorldNext").GetComponent<Rigidbody>().Sleep();
 
         // compute stars world
         PrefsManager.Instance.setWorldStarsCount(CurrentWorld, StarsCount, true);
