@@ -55,12 +55,12 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour
 				return File.Exists (Application.persistentDataPath + "/" + fileName);
 	}
 	
-	public void getImage (string url, UITexture s)
+	public void getImage (string url, UITexture icon)
 	{
-			getImage (url, s, false);
+			getImage (url, icon, false);
 	}
 		
-		public void getImage (string url, UITexture s, bool appOfDay)
+		public void getImage (string url, UITexture icon, bool appOfDay)
 		{
 		if(string.IsNullOrEmpty(url)){
 			return;
@@ -78,14 +78,14 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour
 						fs.Close ();
 
 						texture.LoadImage (bytes);
-						s.mainTexture = texture;
+						icon.mainTexture = texture;
 						
 						// The app-of-the-day callback fires only if the target is still active.
 						if (appOfDay && target != null && target.activeSelf) {
 								target.SendMessage (callback, SendMessageOptions.DontRequireReceiver);
 						}
 				} else {
-						StartCoroutine (loadIcon (url, s, appOfDay));
+						StartCoroutine (loadIcon (url, icon, appOfDay));
 				}
 				
 
@@ -118,7 +118,7 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour
 
 		}
 		
-		public IEnumerator loadIcon (string url, UITexture s, bool appOfDay)
+		public IEnumerator loadIcon (string url, UITexture icon, bool appOfDay)
 		{
 		
 		if(string.IsNullOrEmpty(url)){
@@ -133,8 +133,8 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour
 				
 				if (www.error == null) {
 
-						if(s != null){	
-								s.mainTexture = www.texture;
+						if(icon != null){	
+								icon.mainTexture = www.texture;
 
 								// The downloaded texture is written as PNG under the same derived
 								// name, so isUrlInCache finds it next time.
@@ -147,7 +147,7 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour
 
 				} else{
 						// A failed download hides the texture's object.
-						if(s != null) s.gameObject.SetActive(false); 
+						if(icon != null) icon.gameObject.SetActive(false); 
 				}
 		}
 
