@@ -61,20 +61,20 @@ public class BBCubeScript : MonoBehaviour {
 		}
 		
         if(!affraid){
-			Transform chance = transform.FindChild("BBEyeLeft").FindChild("BBSourcil");
+			Transform sourcil = transform.FindChild("BBEyeLeft").FindChild("BBSourcil");
             // The two brows turn by 61 degrees in opposite directions, and the other branch turns
             // them back by the same amount.
-            chance.Rotate(new Vector3(0, 0, 1), 61);
+            sourcil.Rotate(new Vector3(0, 0, 1), 61);
 
-            chance = transform.FindChild("BBEyeRight").FindChild("BBSourcil");
-            chance.Rotate(new Vector3(0, 0, 1), -61);
+            sourcil = transform.FindChild("BBEyeRight").FindChild("BBSourcil");
+            sourcil.Rotate(new Vector3(0, 0, 1), -61);
 		}
         else{
-			Transform chance = transform.FindChild("BBEyeLeft").FindChild("BBSourcil");
-            chance.Rotate(new Vector3(0, 0, 1), -61);
+			Transform sourcil = transform.FindChild("BBEyeLeft").FindChild("BBSourcil");
+            sourcil.Rotate(new Vector3(0, 0, 1), -61);
 
-            chance = transform.FindChild("BBEyeRight").FindChild("BBSourcil");
-            chance.Rotate(new Vector3(0, 0, 1), 61);
+            sourcil = transform.FindChild("BBEyeRight").FindChild("BBSourcil");
+            sourcil.Rotate(new Vector3(0, 0, 1), 61);
         }
         affraid = !affraid;
     }
