@@ -77,13 +77,13 @@ public class HomeButtonScript : MonoBehaviour {
 				Destroy(transform.parent.gameObject,4f);
 				
 				GameObject[] levelButtonArray=GameObject.FindGameObjectsWithTag("CubeSelectLevel");
-				foreach(GameObject obj in levelButtonArray) {
-					obj.SendMessage("FallDown",SendMessageOptions.DontRequireReceiver);
+				foreach(GameObject button in levelButtonArray) {
+					button.SendMessage("FallDown",SendMessageOptions.DontRequireReceiver);
 				}
 				
 				GameObject[] haveToGetFullButtonArray=GameObject.FindGameObjectsWithTag("CubeGetFullVersion");
-				foreach(GameObject obj in haveToGetFullButtonArray) {
-					obj.SendMessage("FallDown",SendMessageOptions.DontRequireReceiver);
+				foreach(GameObject button in haveToGetFullButtonArray) {
+					button.SendMessage("FallDown",SendMessageOptions.DontRequireReceiver);
 				}
 				
 				// The sibling arrow may already be destroyed or absent at the first or last world.
