@@ -42,23 +42,23 @@ public class LevelSelectionScript : MonoBehaviour
         // The scene template is only a source for clones and is destroyed once every row is built.
         GameObject Prefab = GameObject.Find("BubbleBlastSquareLevel");
         Prefab.name = "CubeLevel1";
-        var StarFolder = Prefab.transform.FindChild("CubeBody");
+        var cubeBody = Prefab.transform.FindChild("CubeBody");
 
         // Row 0 holds local levels 1 to 10 in every version. Rows 1 to 4 (11 to 50) are built only
         // outside the lite version.
         for (int i = 0; i < 10; i++)
-            setLevelBox(buildCubeLevel(Prefab, StarFolder, i + 1, i, 0), i + 1);
+            setLevelBox(buildCubeLevel(Prefab, cubeBody, i + 1, i, 0), i + 1);
 
         if (!MyInApp.Instance.isLiteVersion())
         {
             for (int i = 0; i < 10; i++)
-                setLevelBox(buildCubeLevel(Prefab, StarFolder, i + 11, i, 1), i + 11);
+                setLevelBox(buildCubeLevel(Prefab, cubeBody, i + 11, i, 1), i + 11);
             for (int i = 0; i < 10; i++)
-                setLevelBox(buildCubeLevel(Prefab, StarFolder, i + 21, i, 2), i + 21);
+                setLevelBox(buildCubeLevel(Prefab, cubeBody, i + 21, i, 2), i + 21);
             for (int i = 0; i < 10; i++)
-                setLevelBox(buildCubeLevel(Prefab, StarFolder, i + 31, i, 3), i + 31);
+                setLevelBox(buildCubeLevel(Prefab, cubeBody, i + 31, i, 3), i + 31);
             for (int i = 0; i < 10; i++)
-                setLevelBox(buildCubeLevel(Prefab, StarFolder, i + 41, i, 4), i + 41);
+                setLevelBox(buildCubeLevel(Prefab, cubeBody, i + 41, i, 4), i + 41);
         }
         else
         {
@@ -104,12 +104,12 @@ public class LevelSelectionScript : MonoBehaviour
     }
 
     // build Cube Level According to row and col level
-    private GameObject buildCubeLevel(GameObject Prefab, Transform StarFolder, int LevelNum, int col, int row)
+    private GameObject buildCubeLevel(GameObject Prefab, Transform cubeBody, int LevelNum, int col, int row)
     {
         // Each cell is offset by the cube collider size plus a 10% gap. A 2-unit cube puts column
         // 3 at x + 6.6, and rows step downward.
-        var newPrefabPosition = new Vector3(Prefab.transform.position.x + (StarFolder.GetComponent<Collider>().bounds.size.x + StarFolder.GetComponent<Collider>().bounds.size.x * 0.1f) * col,
-            Prefab.transform.position.y - (StarFolder.GetComponent<Collider>().bounds.size.y + StarFolder.GetComponent<Collider>().bounds.size.y * 0.1f) * row,
+        var newPrefabPosition = new Vector3(Prefab.transform.position.x + (cubeBody.GetComponent<Collider>().bounds.size.x + cubeBody.GetComponent<Collider>().bounds.size.x * 0.1f) * col,
+            Prefab.transform.position.y - (cubeBody.GetComponent<Collider>().bounds.size.y + cubeBody.GetComponent<Collider>().bounds.size.y * 0.1f) * row,
             Prefab.transform.position.z);
 
         GameObject newPrefab = (GameObject)Instantiate(Prefab, newPrefabPosition, Quaternion.identity);
