@@ -193,9 +193,9 @@ public class LevelSelectionScript : MonoBehaviour
     /// <summary>
     /// CurrentWorld stays -1 until this runs, and every level number built in Start depends on it.
     /// </summary>
-    private void setWorldNumber(int num)
+    private void setWorldNumber(int world)
     {
-        CurrentWorld = num;
+        CurrentWorld = world;
         // The first world has no previous button and the last world has no next button.
         if (CurrentWorld == 1)
             Destroy(transform.FindChild("WorldPrevious").gameObject);
