@@ -200,7 +200,7 @@ public class GameCenterManager
         }
     }
 	
-	Dictionary<string, string> h = new Dictionary<string, string>() {
+	Dictionary<string, string> androidIds = new Dictionary<string, string>() {
 		{"com.renrivan.game.BubbleBlastRescue.LevelRetry10", "ACHIEVEMENT_ID_LevelRetry10"},
 		{"com.renrivan.game.BubbleBlastRescue.LevelRetry5", "ACHIEVEMENT_ID_LevelRetry5"},
 		{"com.renrivan.game.BubbleBlastRescue.LevelRetry3", "ACHIEVEMENT_ID_LevelRetry3"},
@@ -238,17 +238,17 @@ public class GameCenterManager
 
 	public void submitAchievement(string id, int val, int max)
 	{
-		PluginScript.Instance.submitAchievement(h[id].ToString(), getPercent(val, max));
+		PluginScript.Instance.submitAchievement(androidIds[id].ToString(), getPercent(val, max));
 	}
 
 	public void submitIncrementAchievement(string id, int val, int max, int current)
 	{
-		PluginScript.Instance.submitIncrementAchievement(h[id].ToString(), val - current);
+		PluginScript.Instance.submitIncrementAchievement(androidIds[id].ToString(), val - current);
 	}
 
 	public void submitScore(int val)
 	{
-		PluginScript.Instance.submitScore(h["com.renrivan.game.BubbleBlastRescue.TotalStars"], val);
+		PluginScript.Instance.submitScore(androidIds["com.renrivan.game.BubbleBlastRescue.TotalStars"], val);
 	}
 
 	public int getPercent(int val, int max)
