@@ -238,12 +238,12 @@ public class GameCenterManager
 
 	public void submitAchievement(string id, int val, int max)
 	{
-		PluginScript.Instance.submitAchievement(androidIds[id].ToString(), getPercent(val, max));
+		PluginScript.Instance.submitAchievement(androidIds[id], getPercent(val, max));
 	}
 
 	public void submitIncrementAchievement(string id, int val, int max, int current)
 	{
-		PluginScript.Instance.submitIncrementAchievement(androidIds[id].ToString(), val - current);
+		PluginScript.Instance.submitIncrementAchievement(androidIds[id], val - current);
 	}
 
 	public void submitScore(int val)
