@@ -100,8 +100,8 @@ public class iCloudManager : MonoBehaviour {
 	}
 	public string getWorldsCloudString() {
 		StringBuilder sb = new StringBuilder();
-		int LevelCountMax = GlobalVariable.Instance.WorldCountMax(true)+1;
-		for (int i=1; i<LevelCountMax; i++) {
+		int WorldEnd = GlobalVariable.Instance.WorldCountMax(true)+1;
+		for (int i=1; i<WorldEnd; i++) {
 			var w = PrefsManager.Instance.getWorldPref(i);
 			if (i>1) sb.Append ("\n");
 			sb.Append(w.getStringValue());
