@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static PlayerSession;
 
-// Playing a level (issue 4): one test per job, driving the player as a user does, then the rules they rest on.
+// Playing a level: one test per job, driving the player as a user does, then the rules they rest on.
 public class LevelTests
 {
 	// Skips the intro, steps through the tutorial (levels 1 and 2) and lets its half second pass.
@@ -131,7 +131,7 @@ public class LevelTests
 	}
 
 
-	// Issue 12: the world hands itself to GameManager; its swipe hint shows after the intro of levels 2 and 3 only,
+	// The world hands itself to GameManager; its swipe hint shows after the intro of levels 2 and 3 only,
 	// goes once the level is lost, and stays hidden in the editor's test play.
 	[Fact]
 	public void TheSwipeHintShowsOnLevelsTwoAndThreeUntilTheLevelEnds()
