@@ -85,7 +85,7 @@ public class GameManager : MonoBehaviour {
 			buildingItems = baseMonde.getItemFromScene();
 		}
 		bbWorldScene = null;
-		GameObject tmpGO = Instantiate (AnimPauseControler)as GameObject;
+		GameObject tmpGO = Instantiate (AnimPauseControler);
 		tmpGO.name="PauseControler";
 		tmpGO.transform.parent = this.transform;
 		pauseControler = tmpGO.GetComponent<WelnoVan.PauseController>();
@@ -113,7 +113,7 @@ public class GameManager : MonoBehaviour {
 				pauseControler.activatePause = false; //unpause before destry the pauseControler script !
 				Destroy(pauseControler.gameObject);
 			}
-			GameObject tmpGO = Instantiate (AnimPauseControler)as GameObject;
+			GameObject tmpGO = Instantiate (AnimPauseControler);
 			tmpGO.name="PauseControler";
 			tmpGO.transform.parent = this.transform;
 			pauseControler = tmpGO.GetComponent<WelnoVan.PauseController>();
@@ -224,7 +224,7 @@ public class GameManager : MonoBehaviour {
 				GameObject[] theEnemies = GameObject.FindGameObjectsWithTag("BBEnemyBody");
 				
 				foreach (GameObject myEnnemy in theEnemies) {
-					GameObject myTarget = Instantiate(baseMonde.target) as GameObject;
+					GameObject myTarget = Instantiate(baseMonde.target);
 					myTarget.GetComponent<TargetScript>().BB = myEnnemy;
 					myTarget.name = "Target";
 					myTarget.transform.parent = myEnnemy.transform;
@@ -637,7 +637,7 @@ public class GameManager : MonoBehaviour {
 		}
 
 		Destroy(pauseControler.gameObject);
-		GameObject tmpGO = Instantiate (AnimPauseControler)as GameObject;
+		GameObject tmpGO = Instantiate (AnimPauseControler);
 		tmpGO.name="PauseControler";
 		tmpGO.transform.parent = this.transform;
 		pauseControler = tmpGO.GetComponent<WelnoVan.PauseController>();
@@ -826,7 +826,7 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	public void refreshGUI(bool guiRequired) {
 		if(uiRootGUI==null && guiRequired==true) {
-			uiRootGUI = (Instantiate(prefabUIRootGui) as GameObject).GetComponent <UIRootGUI>();
+			uiRootGUI = Instantiate(prefabUIRootGui).GetComponent <UIRootGUI>();
 			uiRootGUI.transform.name="UIRootGUI";
 		}
 		switch(bubbleBlastLeft)
@@ -988,7 +988,7 @@ public class GameManager : MonoBehaviour {
 		}
 		else {
 			PluginScript.Instance.track("EndLevel/" + Common.int2String0000(GlobalVariable.Instance.LevelToLoad) + "/Stars/" + bubbleBlastLeft);
-			GameObject go = Instantiate(baseMonde.GoodJobGameObject) as GameObject;
+			GameObject go = Instantiate(baseMonde.GoodJobGameObject);
 			go.name="GoodJobGameObject";
 			go.GetComponent<GoodJobScript2>().starCount = bubbleBlastLeft;
 			Camera.main.transform.position = new Vector3(2.031903f, 6.406885f, -41.50627f);
@@ -1063,7 +1063,7 @@ public class GameManager : MonoBehaviour {
 		Camera.main.transform.eulerAngles = camInitAngles;
 		yield return new WaitForSeconds(0.5f);
 		
-		GameObject go = Instantiate(baseMonde.GameOverGameObject) as GameObject;
+		GameObject go = Instantiate(baseMonde.GameOverGameObject);
 		go.name="GameOverGameObject";
 		Camera.main.transform.position = new Vector3(2.031903f, 6.406885f, -41.50627f);
 		go.transform.Translate(Vector3.forward * -10);

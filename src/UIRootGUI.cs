@@ -90,7 +90,7 @@ public class UIRootGUI : MonoBehaviour
 				if (total % slotByRow == 0 && (total > slotByRow - 1))
 					count = 0;
 				
-				GameObject objGUI = (GameObject)Instantiate (prefabbbBadGUI);
+				GameObject objGUI = Instantiate (prefabbbBadGUI);
 				objGUI.transform.parent = this.PanelTopLeft.transform;
 				objGUI.transform.localPosition = new Vector3 (space * count + 27, (float)(topSpace - (total / slotByRow) * space), 0);
 				objGUI.transform.localScale = new Vector3 (myScale, myScale, myScale);
@@ -112,7 +112,7 @@ public class UIRootGUI : MonoBehaviour
 					count = 0;
 				
 				
-				GameObject objGUI = (GameObject)Instantiate (prefabbbBadGUI);
+				GameObject objGUI = Instantiate (prefabbbBadGUI);
 				objGUI.transform.parent = this.PanelTopLeft.transform;
 				objGUI.transform.localPosition = new Vector3 (space * count + 27, (float)(topSpace - (total / slotByRow) * space), 0);
 				objGUI.transform.localScale = new Vector3 (myScale, myScale, myScale);
@@ -132,7 +132,7 @@ public class UIRootGUI : MonoBehaviour
 					count = 0;
 				
 				
-				GameObject objGUI = (GameObject)Instantiate (prefabbbBadGUI);
+				GameObject objGUI = Instantiate (prefabbbBadGUI);
 				objGUI.transform.parent = this.PanelTopLeft.transform;
 				objGUI.transform.localPosition = new Vector3 (space * count + 27, (float)(topSpace - (total / slotByRow) * space), 0);
 				objGUI.transform.localScale = new Vector3 (myScale, myScale, myScale);
@@ -151,7 +151,7 @@ public class UIRootGUI : MonoBehaviour
 					count = 0;
 				
 				
-				GameObject objGUI = (GameObject)Instantiate (prefabbbBadGUI);
+				GameObject objGUI = Instantiate (prefabbbBadGUI);
 				objGUI.transform.parent = this.PanelTopLeft.transform;
 				objGUI.transform.localPosition = new Vector3 (space * count + 27, (float)(topSpace - (total / slotByRow) * space), 0);
 				objGUI.transform.localScale = new Vector3 (myScale, myScale, myScale);
