@@ -36,8 +36,8 @@ public class BBBomb : MonoBehaviour {
 
 
 
-        transform.FindChild("BBEyeLeft").transform.RotateAround(Vector3.forward, -0.1f);
-        transform.FindChild("BBEyeRight").transform.RotateAround(Vector3.forward, 0.1f);
+        transform.FindChild("BBEyeLeft").RotateAround(Vector3.forward, -0.1f);
+        transform.FindChild("BBEyeRight").RotateAround(Vector3.forward, 0.1f);
 		
 	}
 	
@@ -76,7 +76,7 @@ public class BBBomb : MonoBehaviour {
 
         // Deactivated before the parent is destroyed two seconds later, so it stops colliding and
         // updating right away.
-        transform.gameObject.SetActive(false);
+        gameObject.SetActive(false);
 
         if (!explosed)
             explosed = true;

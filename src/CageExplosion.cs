@@ -54,10 +54,10 @@ public class CageExplosion : MonoBehaviour {
             // movement.
             viveBubble.transform.FindChild("BBBody").gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionZ;
             viveBubble.transform.FindChild("BBBody").gameObject.GetComponent<Collider>().material = BouncyEffect;
-            viveBubble.transform.FindChild("BBBody").gameObject.transform.FindChild("BBPoids").gameObject.GetComponent<Collider>().material = BouncyEffect;
+            viveBubble.transform.FindChild("BBBody").FindChild("BBPoids").gameObject.GetComponent<Collider>().material = BouncyEffect;
             viveBubble.transform.FindChild("BBBody").gameObject.GetComponent<Rigidbody>().mass = 5f;
             viveBubble.transform.FindChild("BBBody").gameObject.GetComponent<Rigidbody>().drag = 0.15f;
-            viveBubble.transform.FindChild("BBBody").gameObject.transform.FindChild("BBPoids").gameObject.GetComponent<Rigidbody>().mass = 5f;
+            viveBubble.transform.FindChild("BBBody").FindChild("BBPoids").gameObject.GetComponent<Rigidbody>().mass = 5f;
             explosed = true;
             Vector3 explosionPos = viveBubble.transform.position;
             // Cage colliders go first so the bars and the bubble can separate.

@@ -38,7 +38,7 @@ public class GamePauseButtonManager : MonoBehaviour
             {
 
                 // Both objects become triggers so the falling button passes through the scene.
-                collision.gameObject.transform.GetComponent<Collider>().isTrigger = true;
+                collision.gameObject.GetComponent<Collider>().isTrigger = true;
                 GetComponent<Rigidbody>().useGravity = true;
                 GetComponent<Collider>().isTrigger = true;
                 posForce = collision.transform.position;
