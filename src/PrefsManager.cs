@@ -2,8 +2,8 @@ using UnityEngine;
 using WelnoVan;
 
 public class PrefsManager {
-	private int cntsave=0;
-	private int cntload=0;
+	private int worldSaveCount=0;
+	private int levelSaveCount=0;
 		
 	private static PrefsManager instance = null;
 	public static PrefsManager Instance {
@@ -39,7 +39,7 @@ public class PrefsManager {
 	public void setLevelPref(LevelInfo lv, bool flush) {
 		PlayerPrefs.SetString("l"+lv.LevelNum, lv.getStringValue());
 		if (flush) PlayerPrefs.Save();
-		cntload++;
+		levelSaveCount++;
 	}
 	
 	public void unlockLevel(int LevelNum, bool flush) {
@@ -104,7 +104,7 @@ public class PrefsManager {
 	public void setWorldPref(WorldInfo wl, bool flush) {
 		PlayerPrefs.SetString("w"+wl.WorldNum, wl.getStringValue());
 		if (flush) PlayerPrefs.Save();
-		cntsave++;
+		worldSaveCount++;
 	}
 	
 	public void unlockWorld(int WorldNum, bool flush) {
