@@ -202,8 +202,7 @@ public class PrefsManager {
 	}
 	
 	public bool getSoundIsOn() {
-		var m = (PlayerPrefs.GetInt("soundison", 1)==1);
-		return m;
+		return (PlayerPrefs.GetInt("soundison", 1)==1);
 	}
 	
 	public void setSoundIsOn(bool isOn) {    
