@@ -53,12 +53,12 @@ public class LevelInfo {
 	/// 2;5;3;True.
 	/// </summary>
 	public string getStringValue() {
-		StringBuilder len = new StringBuilder();
-		len.Append(worldNum.ToString()).Append(";");
-		len.Append(levelNum.ToString()).Append(";");
-		len.Append(stars.ToString()).Append(";");
-		len.Append(unlocked.ToString());
-		return len.ToString();
+		StringBuilder sb = new StringBuilder();
+		sb.Append(worldNum.ToString()).Append(";");
+		sb.Append(levelNum.ToString()).Append(";");
+		sb.Append(stars.ToString()).Append(";");
+		sb.Append(unlocked.ToString());
+		return sb.ToString();
 	}
 
 	/// <summary>
