@@ -43,9 +43,9 @@ public class UIRootGUI : MonoBehaviour
 		if (!GameManager.Instance.isBuildingMode) {
 			// This turns the global level number into a 1-based number within its world. For
 			// example, with 12 levels per world, level 13 gives (12 % 12) + 1 = 1.
-			int levelToLoad = (GlobalVariable.Instance.LevelToLoad - 1) % GlobalVariable.Instance.LevelPerWorld (false) + 1;
+			int levelInWorld = (GlobalVariable.Instance.LevelToLoad - 1) % GlobalVariable.Instance.LevelPerWorld (false) + 1;
 			
-			LabelCurrentLevel.text = Common.getWorldNumber (GlobalVariable.Instance.LevelToLoad) + "-" + levelToLoad;
+			LabelCurrentLevel.text = Common.getWorldNumber (GlobalVariable.Instance.LevelToLoad) + "-" + levelInWorld;
 		} else {
 			LabelCurrentLevel.text = "BUILD";
 		}
