@@ -122,24 +122,24 @@ public class BaseMonde : MonoBehaviour
         _GameItems.Clear();
         foreach (var obj in ApparentGO)
         {
-            var _go = new SaveStructure.GameItems();
+            var _item = new SaveStructure.GameItems();
             // Instance IDs are unique only within a session, so captured IDs differ between runs.
             // LoadXML builds IDs from the row index instead.
-            _go.ID = obj.name + "_" + obj.GetInstanceID();
-            _go.Name = obj.name;
-            _go.posx = obj.transform.position.x;
-            _go.posy = obj.transform.position.y;
-            _go.posz = obj.transform.position.z;
+            _item.ID = obj.name + "_" + obj.GetInstanceID();
+            _item.Name = obj.name;
+            _item.posx = obj.transform.position.x;
+            _item.posy = obj.transform.position.y;
+            _item.posz = obj.transform.position.z;
             // Stores the raw quaternion components, not Euler angles. LoadGameObject rebuilds the
             // Quaternion from the same four values.
-            _go.rotx = obj.transform.rotation.x;
-            _go.roty = obj.transform.rotation.y;
-            _go.rotz = obj.transform.rotation.z;
-            _go.rotw = obj.transform.rotation.w;
-            _go.scalex = obj.transform.localScale.x;
-            _go.scaley = obj.transform.localScale.y;
-            _go.scalez = obj.transform.localScale.z;
-            _GameItems.Add(_go);
+            _item.rotx = obj.transform.rotation.x;
+            _item.roty = obj.transform.rotation.y;
+            _item.rotz = obj.transform.rotation.z;
+            _item.rotw = obj.transform.rotation.w;
+            _item.scalex = obj.transform.localScale.x;
+            _item.scaley = obj.transform.localScale.y;
+            _item.scalez = obj.transform.localScale.z;
+            _GameItems.Add(_item);
         }
     }
 
@@ -465,21 +465,21 @@ public class BaseMonde : MonoBehaviour
         {
             if (string.IsNullOrEmpty(lineArray[j].Trim()))
                 continue;
-            string[] lineArray2 = lineArray[j].Split(","[0]);
+            string[] fields = lineArray[j].Split(","[0]);
             var gamei = new SaveStructure.GameItems();
             // IDs come from the row index, e.g. "Barrel_2" for the third line.
-            gamei.ID = lineArray2[0] + "_" + i.ToString();
-            gamei.Name = lineArray2[0];
-            gamei.posx = Single.Parse(lineArray2[1], System.Globalization.CultureInfo.InvariantCulture);
-            gamei.posy = Single.Parse(lineArray2[2], System.Globalization.CultureInfo.InvariantCulture);
-            gamei.posz = Single.Parse(lineArray2[3], System.Globalization.CultureInfo.InvariantCulture);
-            gamei.rotx = Single.Parse(lineArray2[4], System.Globalization.CultureInfo.InvariantCulture);
-            gamei.roty = Single.Parse(lineArray2[5], System.Globalization.CultureInfo.InvariantCulture);
-            gamei.rotz = Single.Parse(lineArray2[6], System.Globalization.CultureInfo.InvariantCulture);
-            gamei.rotw = Single.Parse(lineArray2[7], System.Globalization.CultureInfo.InvariantCulture);
-            gamei.scalex = Single.Parse(lineArray2[8], System.Globalization.CultureInfo.InvariantCulture);
-            gamei.scaley = Single.Parse(lineArray2[9], System.Globalization.CultureInfo.InvariantCulture);
-            gamei.scalez = Single.Parse(lineArray2[10], System.Globalization.CultureInfo.InvariantCulture);
+            gamei.ID = fields[0] + "_" + i.ToString();
+            gamei.Name = fields[0];
+            gamei.posx = Single.Parse(fields[1], System.Globalization.CultureInfo.InvariantCulture);
+            gamei.posy = Single.Parse(fields[2], System.Globalization.CultureInfo.InvariantCulture);
+            gamei.posz = Single.Parse(fields[3], System.Globalization.CultureInfo.InvariantCulture);
+            gamei.rotx = Single.Parse(fields[4], System.Globalization.CultureInfo.InvariantCulture);
+            gamei.roty = Single.Parse(fields[5], System.Globalization.CultureInfo.InvariantCulture);
+            gamei.rotz = Single.Parse(fields[6], System.Globalization.CultureInfo.InvariantCulture);
+            gamei.rotw = Single.Parse(fields[7], System.Globalization.CultureInfo.InvariantCulture);
+            gamei.scalex = Single.Parse(fields[8], System.Globalization.CultureInfo.InvariantCulture);
+            gamei.scaley = Single.Parse(fields[9], System.Globalization.CultureInfo.InvariantCulture);
+            gamei.scalez = Single.Parse(fields[10], System.Globalization.CultureInfo.InvariantCulture);
             _GameItems.Add(gamei);
             i++;
             
