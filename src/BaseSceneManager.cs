@@ -49,12 +49,12 @@ public class BaseSceneManager
 			// The list is built only on the first call and cached. Later calls return it
 			// unchanged, even when they pass a different levelPath. The asset must exist under
 			// Resources at levelPath.
-			TextAsset thextasset = (TextAsset)Resources.Load(levelPath, typeof(TextAsset));
+			TextAsset textAsset = (TextAsset)Resources.Load(levelPath, typeof(TextAsset));
 			
 			WorldNames = new List<SceneStructure.SceneItems>();
 			// Splitting on '\n' alone leaves any '\r' at the end of each name. A trailing newline
 			// also adds a final empty entry.
-			string[] names = thextasset.text.Split("\n".ToCharArray());
+			string[] names = textAsset.text.Split("\n".ToCharArray());
 			
 			for (int i = 0; i < names.Length; i++)
 			{
