@@ -49,7 +49,7 @@ public class zalrivia : MonoBehaviour
 	void Open(GameObject template)
 	{
 		closeZALRIVIAItem();
-		open = (GameObject)Instantiate(template);
+		open = Instantiate(template);
 	}
 
 	void ShowList(GameObject template)
@@ -91,7 +91,7 @@ public class ZalriviaUIRoot
 	static T Item<T>(UIPanel panel) where T : Component
 	{
 		GameObject template = panel.transform.Find("Item").gameObject;
-		var item = (GameObject)Object.Instantiate(template);
+		var item = Object.Instantiate(template);
 		item.transform.parent = template.transform.parent;
 		item.SetActive(true);
 		return item.GetComponent<T>();
