@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Gestures (issue 8): the toolbox components, MoveToFinger and EQEQAnimationManager, driven in-process.
+// Gestures: the toolbox components, MoveToFinger and EQEQAnimationManager, driven in-process.
 public class GestureTests
 {
 	public class Recorder : MonoBehaviour
